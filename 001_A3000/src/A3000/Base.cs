@@ -13,6 +13,13 @@ namespace A3000
         DEMO,
         CAN,
 
+        // Namen aus dem Manager: DIRECT/Client = direkt an die ECCs, System/ofeDemoMode = Demo,
+        // LOGICAL (Sortierung fest) hat keinen Handler
+        LOGICAL,
+        DIRECT = ECC,
+        Client = ECC,
+        System = DEMO,
+        ofeDemoMode = DEMO,
     }
     public enum Command : byte
     {
@@ -32,6 +39,12 @@ namespace A3000
         ReadFlash = 0x68,
         TransferData = 0x69,
         TransferEnd = 0x6A,
+        // Namen aus Node.TransferData und dem Scheduler (gleiche Telegramme)
+        WriteFlash = TransferData,
+        Transfer = TransferEnd,
+        StartHF = StartHygFlush,
+        OCMinus = SetDayMode,       // Zone 0 (A)
+        OCPlus = SetNightMode,      // Zone 1 (B)
         Reset = 0xFE,
         FlashLoad = 0xFF
     }
@@ -172,7 +185,11 @@ namespace A3000
         /// The resource text TDPhase200 exists only for this value.
         /// </summary>
         Undefined = 200,
-        EmergencyStop = 400
+        EmergencyStop = 400,
+        // Namen aus dem Manager: Start/Idle = keine TD aktiv, Completed = letzte Phase (fertig)
+        Start = None,
+        Idle = None,
+        Completed = Phase7
     }
 
     public enum Set : byte

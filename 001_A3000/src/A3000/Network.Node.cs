@@ -146,6 +146,7 @@ namespace A3000
         // static fields
 
         public static readonly Size DefaultNodeSize;
+        public const int cADDRESS_NO_GROUP = (int)NodeGroup.Init;  // Gruppe 255 = noch keine Gruppe
         private static int Center;
 
         // memory layout of the transferable parts
@@ -823,7 +824,7 @@ namespace A3000
         {
             if (ECC.Handler is DemoHandler)
             {
-                if ((Parts & TransferParts.WriteConfig) != 0)
+                if ((Parts & TransferParts.WriteConfig) != 0 && Config != null)
                 {
                     Basic.FromTelegram(Config.Basic.ToTelegram());
                     XBasic.FromTelegram(Config.XBasic.ToTelegram());
@@ -4155,6 +4156,10 @@ namespace A3000
             WriteConfig = FunctionProgs | StatisticCfg | TDCfg | SensorCfg | BasicCfg | FarConfig | XBasicCfg,
             Statistic = StatisticData | StatisticRAM,
             StatisticLog = StatisticRAM | StatisticTdOk,
+            // Namen aus dem Manager
+            SensorBus = Sensors,
+            Undefined = None,
+            GetNodeStatistic_all = Statistic,
         }
         [Flags]
         public enum TransferStatus
@@ -4197,6 +4202,14 @@ namespace A3000
             Battery = 12,
             Mode13 = 13,
             Init = 14,
+            IsleLock = 15,
+            // Namen aus dem Manager
+            Run = On,
+            Message = On,
+            OperationOn = On,
+            OperationOff = Off,
+            CleaningAll = Cleaning,
+            EmeOn = Emergyncy,
         }
         public enum ActorState
         {
