@@ -759,7 +759,7 @@ namespace A3000
         {
             switch (key)
             {
-                case "Name": hub.Name = hub.__Name = value; if (hub.IP == null) hub.Ident = hub.Address = value; break;
+                case "Name": hub.Name = hub.__Name = value; if (hub.IP == null && hub.Handler == null) hub.Ident = hub.Address = value; break;
                 case "Serial": hub.Serial = value; break;
                 case "Firmware": hub.Firmware = value; break;
                 case "FirmwareID": uint.TryParse(value, out hub.FirmwareID); break;
@@ -818,7 +818,7 @@ namespace A3000
                     w.WriteLine("Name=" + Esc(node.Name));
                     w.WriteLine("ECC=" + Esc(node.ECC?.Address));
                     w.WriteLine("Folders=" + Esc(node.GetFolderNames()));
-                    w.WriteLine("Config=" + node.GetSaveString());
+                    w.WriteLine("Config=" + Esc(node.GetSaveString()));
                 }
             }
         }
