@@ -1,12 +1,7 @@
 using A3000;
-using A3000.Communication;
-using A3000.Controls;
-using A3000.Manager.Controls;
-using A3000.Manager.Dialogs;
 using A3000.Manager.Properties;
 using CrystalDecisions.CrystalReports.Engine;
 using CrystalDecisions.Shared;
-using EyefinderPro;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -16,7 +11,6 @@ using System.Drawing.Imaging;
 using System.Linq;
 using TD.SandDock;
 using System.Windows.Forms;
-using Utils = A3000.Manager.HUB.Utils;
 namespace A3000.Manager
 {
 	public partial class Manager : Form, IA3000Host
@@ -371,7 +365,7 @@ namespace A3000.Manager
 					break;
 			}
 			// The view is redrawn here only in System handler mode.
-			if (Network.HandlerMode == HandlerMode.System) Display();
+			if (Network.HandlerMode == HandlerMode.DEMO) Display();
 		}
 
 		/// <summary>
@@ -501,7 +495,7 @@ namespace A3000.Manager
 						SelectedIsle = Network.GetIsle(netTree.SelectedNode.Parent.Text);
 						// The start/stop menu items reflect the hub's current phase. Only the
 						// Start phase offers starting.
-						if (SelectedIsle.TD.Phase != TDPhase.Start)
+						if (SelectedIsle.TD.Phase != TDPhase.None)
 						{
 							eccStartTD.Visible = false;
 							eccStopTD.Visible = true;
@@ -524,7 +518,7 @@ namespace A3000.Manager
 							SelectedIsle = Network.GetIsle(netTree.SelectedNode.Text);
 						else
 							SelectedIsle = Network.GetIsle(netTree.SelectedNode.Parent.Text);
-						if (SelectedIsle.TD.Phase != TDPhase.Start)
+						if (SelectedIsle.TD.Phase != TDPhase.None)
 						{
 							eccStartTD.Visible = false;
 							eccStopTD.Visible = true;

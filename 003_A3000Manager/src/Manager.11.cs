@@ -726,12 +726,12 @@ namespace A3000.Manager
                         if (add) {
                             var text = node.Name;
 
-                            if (node.Live.OperationMode != Node.OperationMode.Message) {
+                            if (node.Live.OperationMode != Node.OperationMode.On) {
                                 text += " (" + node.GetOpModeDesc() + ")";
                             }
                             var item = new TreeNode(text, (node.Alive? 4 : 5), (node.Alive? 4 : 5));
 
-                            foreach (var sensorBusMember in node.SensorBusMembers) {
+                            foreach (Node.SensorBusMember sensorBusMember in node.SensorBusMembers) {
                                 item.Nodes.Add("S " + sensorBusMember.Address.ToString("X6"), sensorBusMember.Description, sensorBusMember.FlashOnly ? 7 : 8, sensorBusMember.FlashOnly ? 7 : 8);
                             }
 

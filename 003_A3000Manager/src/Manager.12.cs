@@ -8,7 +8,6 @@ using System.Windows.Forms;
 using System.Data;
 using System.Linq;
 
-using A3000.Base;
 using TD.SandDock;
 using TD.Eyefinder;
 
@@ -176,7 +175,7 @@ namespace A3000.Manager
                     if ((node.Group < 10 || node.Group == 13 || node.Group == 14) && node.Statistic.PollCycle != PollCycle)
                     {
                         transfered = true;
-                        node.TransferData(Node.TransferParts.GetNodeStatistic_all);
+                        node.TransferData(Node.TransferParts.Statistic);
                         node.Statistic.PollCycle = PollCycle;
 
                         // Only one node is read per tick, which spreads the transfers across ticks

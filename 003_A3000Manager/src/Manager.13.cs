@@ -2,14 +2,9 @@ using System;
 using System.Drawing.Text;
 using System.IO.Ports;
 using System.Windows.Forms;
-using A3000.Base;
 using A3000.Manager.Properties;
-using Eyefinthe.Eyefinder;
-using Org.Eyefinder;
-using SandDock;
 using Control = System.Windows.Forms.Control;
 using Exception = System.Exception;
-using Screen = A3000.Base.Screen;
 
 namespace A3000.Manager
 {

@@ -4,8 +4,6 @@ using System.Drawing;
 using System.Runtime;
 using System.Windows.Forms;
 using System.Data.SqlClient;
-using Eyefinder;
-using Components;
 using System.IO.Ports;
 using System.Linq;
 using A3000;

@@ -1,6 +1,5 @@
 using CrystalDecisions.CrystalReports.Engine;
 using CrystalDecisions.Shared;
-using Eyefinder;
 using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
@@ -11,13 +10,6 @@ using System.Windows.Forms;
 
 namespace A3000.Manager
 {
-    using SerProtocol = Tools.ByteBlock.Protocol;
-    using XSerProtocol = XByteBlock.Protocol;
-    using NSerProtocol = NByteBlock.Protocol;
-
-    using Element = Tools.ByteBlock.Element;
-    using ElementDef = Tools.ByteBlock.ElementDef;
-    using ElementDescendant = Tools.ElementDescendant;
 
     /// <summary>
     /// Form which displays networked Aqua3000 and their settings and details

@@ -5,9 +5,6 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using A3000;
-using A3000.Base;
-using Eyefinder;
-using SandDock;
 
 namespace A3000.Manager
 {

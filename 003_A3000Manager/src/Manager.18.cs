@@ -397,7 +397,7 @@ namespace A3000.Manager
         private void NodeReadConfiguration(object sender, EventArgs e)
         {
             // Not if EmoOff ....
-            if (SelectedNode.Live.OperationMode != Node.OperationMode.EmeOn)
+            if (SelectedNode.Live.OperationMode != Node.OperationMode.Emergyncy)
             {
                 // No read while the mode is EmeOn; in every other mode the overview is read and
                 // the ID is checked again.
@@ -472,9 +472,9 @@ namespace A3000.Manager
                 {
                     int id = Tools.ToInteger(input);
 
-                    // Accepted IDs: 65001..65534 in every mode, and 1..64999 only in Customer
+                    // Accepted IDs: 65001..65534 in every mode, and 1..64999 only in Expert
                     // mode. 65000 is always rejected.
-                    if (id != 0 && ((id < 65000 && RunMode == A3kRunMode.Customer) || (id > 65000 && id < 65535)))
+                    if (id != 0 && ((id < 65000 && RunMode == A3kRunMode.Expert) || (id > 65000 && id < 65535)))
                     {
                         input = id.ToString("00000");
 

@@ -1,4 +1,3 @@
-using A3000.Base;
 using A3000.Manager.Properties;
 using CrystalDecisions.CrystalReports.Engine;
 using System;

@@ -10,10 +10,6 @@ using System.Xml.Schema;
 using System.Security.AccessControl;
 using System.Security.Principal;
 
-using A3000.Base;
-using A3000.Transfer;
-using A3000.Manager.Networkview;
-using A3000.Manager.ControlCenter;
 using A3000.Manager.Properties;
 
 namespace A3000.Manager
@@ -196,9 +192,9 @@ namespace A3000.Manager
             chbReportHeaderTelsavex.Checked = false;
 
             Network.HandlerMode = (HandlerMode)Network.Configuration.IntMode;
-            sHandlerMode = Network.HandlerMode == HandlerMode.DIRECT ? string.Empty : " [ " + Network.HandlerMode.ToString() + " ]";
+            sHandlerMode = Network.HandlerMode == HandlerMode.ECC ? string.Empty : " [ " + Network.HandlerMode.ToString() + " ]";
 
-            RunMode = MasterMode ? A3kRunMode.Master : (A3kRunMode) Network.Configuration.A3kTDMode;
+            RunMode = MasterMode ? A3kRunMode.Expert : (A3kRunMode) Network.Configuration.A3kTDMode;
 
             SetA3kRunMode(RunMode);
 
@@ -423,7 +419,7 @@ namespace A3000.Manager
             Navigator.ShowPanes = 0;
 
             netLoad.Enabled = Network.HandlerMode != HandlerMode.ECC;
-            tsmiResetEccIp.Enabled = Network.HandlerMode == HandlerMode.DIRECT;
+            tsmiResetEccIp.Enabled = Network.HandlerMode == HandlerMode.ECC;
             Network.SortByECC = true;
 
             netToggleSort.Visible = toolStripMenuItem3.Visible = Network.HandlerMode != HandlerMode.LOGICAL;
@@ -516,7 +512,7 @@ namespace A3000.Manager
                     LogStatisticChanged(!Network.Configuration.AutoStartActive);
                 else
                 {
-                    if(RunMode == A3kRunMode.Master || RunMode == A3kRunMode.Technician)
+                    if(RunMode == A3kRunMode.Expert || RunMode == A3kRunMode.Technician)
                         Network.Configuration.DBLogState = false;
                 }
             }
@@ -539,7 +535,7 @@ namespace A3000.Manager
                     }
                     else
                     {
-                        if(RunMode == A3kRunMode.Master || RunMode == A3kRunMode.Technician)
+                        if(RunMode == A3kRunMode.Expert || RunMode == A3kRunMode.Technician)
                             Network.Configuration.CCRunState = 0;
                     }
                 }

@@ -6,19 +6,11 @@ using System.IO;
 using System.Data.OleDb;
 using System.Data;
 
-using A3000.Manager.StdLogForm;
 using A3000.Manager.Properties;
-using SandDock;
 using CrystalDecisions.Windows.Forms;
 using CrystalDecisions.Shared;
-using Eyefinder;
 
-using A3000.Base;
 using A3000;
-using A3000.ECC;
-using A3000.MCC;
-using A3000.Equipment;
-using A3000.Control;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 
@@ -448,7 +440,7 @@ namespace A3000.Manager
                             // A group node looks up its controller through the parent node's text.
                             // The group number is the last character of the node text, so only
                             // groups 0 to 9 are recognised, and a non-digit clears the target.
-                            hub = A3000.ECC.Network.GetIsle(nodeMove.Parent.Text);
+                            hub = Network.GetIsle(nodeMove.Parent.Text);
                             string strText = nodeMove.Text.Substring(nodeMove.Text.Length - 1, 1);
                             int groupID;
                             if (!int.TryParse(strText, out groupID))
@@ -482,7 +474,7 @@ namespace A3000.Manager
                         break;
                     case 'C':
                         {
-                            hub = A3000.ECC.Network.GetIsle(nodeMove.Text);
+                            hub = Network.GetIsle(nodeMove.Text);
 
                             if (hub != null)
                             {
@@ -513,7 +505,7 @@ namespace A3000.Manager
                         {
                             // The node lookup key is the Name with its first two characters
                             // stripped.
-                            Node node = A3000.ECC.Network.GetNode(nodeMove.Name.Substring(2));
+                            Node node = Network.GetNode(nodeMove.Name.Substring(2));
 
                             if (node != null)
                             {
@@ -677,7 +669,7 @@ namespace A3000.Manager
                         : Network.Configuration.CCRunState & ~0x01;
 
             A3000.Manager.Manager.LogEvent.Add(
-                this.CurrentVersion, this.CurrentSoftware, "MNr", "Control Center", this.timerScheduler.Enabled ? "Start Scheduler" : "Stop Scheduler"
+                CurrentVersion, CurrentSoftware, "MNr", "Control Center", this.timerScheduler.Enabled ? "Start Scheduler" : "Stop Scheduler"
             );
         }
     }

@@ -7,8 +7,6 @@ using System.ComponentModel;
 
 using A3000;
 using A3000.Properties;
-using SandDock;
-using Eyefinder;
 using System.Collections.Generic;
 
 #pragma warning disable MA0012 // Do not raise reserved exception type

@@ -7,11 +7,9 @@ using System.Text;
 using System.Data.OleDb;
 using CrystalDecisions.Windows.Forms;
 using CrystalDecisions.Shared;
-using Eyefinder;
 
 namespace A3000.Manager
 {
-	using A3000.Base;
 
 	public partial class Manager : System.Windows.Forms.Form, IA3000Host
 	{
@@ -129,6 +127,7 @@ namespace A3000.Manager
 			public static bool ActorBeep;
 			public static bool SensorBeep;
 			public static bool WarningBeep;
+			public enum EventType { Sensor = 1, Weapon = 2, Warning = 3 }	// Werte wie in DoBeep (Weapon = Actor)
 			private static System.Media.SystemSound actorsound = System.Media.SystemSounds.Beep;
 			private static System.Media.SystemSound sensorsound = System.Media.SystemSounds.Beep;
 			private static System.Media.SystemSound warningsound = System.Media.SystemSounds.Beep;
@@ -308,7 +307,8 @@ namespace A3000.Manager
 			Expert = 0,
 			Technician = 1,
 			Personnel = 2,
-			Guest = 3
+			Guest = 3,
+			Open = 4
 		}
 
 		private delegate void TraceDelegate (string text, Color color);

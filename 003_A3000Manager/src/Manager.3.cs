@@ -8,10 +8,7 @@ using TD.SandDock;
 using TD.Eyefinder;
 using Network = A3000.Network;
 using Node = A3000.Node;
-using Util = A3000.Util;
 
-using Environment = A3000.Environment;
-using A3000.SensorBus;
 using System.Linq;
 using A3000.Properties;
 using static A3000.Manager.Manager.LogEvent;
@@ -86,7 +83,7 @@ namespace A3000.Manager
                 {
                     NetStatisticSave(false);
                 }
-                if (Network.HandlerMode != HandlerMode.Client)
+                if (Network.HandlerMode != HandlerMode.ECC)
                 {
                     // Unaccepted edits are rolled back first, so the file gets only the last
                     // accepted state of the data set.
@@ -415,7 +412,7 @@ namespace A3000.Manager
             {
                 // The sensor-bus child nodes are rebuilt when the sensor-bus part was read, or
                 // when the part is Undefined.
-                if ((Part & Node.TransferParts.SensorBus) == Node.TransferParts.SensorBus || Part == Node.TransferParts.Undefined)
+                if ((Part & Node.TransferParts.Sensors) == Node.TransferParts.Sensors || Part == Node.TransferParts.None)
                 {
                     TreeNode[] nodeNode = TreeSearchNode(node.Serial);
                     foreach (var item in nodeNode)
@@ -489,7 +486,7 @@ namespace A3000.Manager
 
                     string groupDesc = GroupDesc(node.Group);
                     string nodeName = node.Name;
-                    if (node.Live.OperationMode != Node.OperationMode.Run)
+                    if (node.Live.OperationMode != Node.OperationMode.On)
                     {
                         nodeName = nodeName + " (" + node.GetOpModeDesc() + ")";
                     }

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using TD.SandDock;
 using CrystalDecisions.CrystalReports.Engine;
 using CrystalDecisions.Shared;
-using I18N;
 using System.Resources;
 using TD.Eyefinder;
 using System.Drawing.Printing;
@@ -373,7 +372,7 @@ namespace A3000.Manager
 
                 // In demo mode nothing is sent; the firmware ID is written straight into the
                 // selected nodes so the display can show the result.
-                if (Network.HandlerMode == HandlerMode.ofeDemoMode)
+                if (Network.HandlerMode == HandlerMode.DEMO)
                 {
                     try
                     {

@@ -4,9 +4,7 @@ using System.IO;
 using System.Text;
 using System.Windows.Forms;
 
-using Eyefinder;
 
-using SandDock;
 
 using A3000.Manager.Properties;
 

@@ -130,7 +130,7 @@ namespace A3000.Manager {
 
                                 stringBuilder2.Append((stringBuilder4 != null ? stringBuilder4.ToString() : null) + "\t");
                                 stringBuilder2.Append(node.Channels.ID.ToString("00000") + "\t");
-                                stringBuilder2.Append(GetIDInfo(node, bShort: false) + "\t");
+                                stringBuilder2.Append(GetIDInfo(node, longinfo: true) + "\t");
                                 stringBuilder2.Append((node.Basic.Modified ? Texte.Yes : "") + "\t");
                                 stringBuilder2.Append((node.Basic.TempSensor1Active ? node.Basic.TempSensor1Limit.ToString() : "-") + "|");
                                 stringBuilder2.Append((node.Basic.TempSensor2Active ? node.Basic.TempSensor2Limit.ToString() : "-") + "\t");
@@ -357,7 +357,7 @@ namespace A3000.Manager {
 
                                 stringBuilder2.Append((stringBuilder3 != null ? stringBuilder3.ToString() : null) + "\t");
                                 stringBuilder2.Append(node.Channels.ID.ToString("00000") + "\t");
-                                stringBuilder2.Append(GetIDInfo(node, bShort: false) + "\t");
+                                stringBuilder2.Append(GetIDInfo(node, longinfo: true) + "\t");
                                 stringBuilder2.Append((node.Basic.Modified ? Texte.Yes : "") + "\t");
                                 // The zero-based indices l, m and n match the one-based i, j and k
                                 // of the header.
@@ -673,15 +673,15 @@ namespace A3000.Manager {
 
         private void SetOpMode_Click(object sender, EventArgs e) {
             // Any sender not matched below keeps OperationOn.
-            var operationMode = Node.OperationMode.OperationOn;
+            var operationMode = Node.OperationMode.On;
             if (sender == SetOpModeOn)
-                operationMode = Node.OperationMode.OperationOn;
+                operationMode = Node.OperationMode.On;
             if (sender == SetOpModeOff)
-                operationMode = Node.OperationMode.OperationOff;
+                operationMode = Node.OperationMode.Off;
             if (sender == SetOpModeStandBy)
                 operationMode = Node.OperationMode.StandBy;
             if (sender == SetOpModeCleaning)
-                operationMode = Node.OperationMode.CleaningAll;
+                operationMode = Node.OperationMode.Cleaning;
             // The confirmation text uses the parent menu item's text, so the sender must be a
             // submenu item.
             if (MessageBox.Show(this, ((ToolStripMenuItem)sender).OwnerItem.Text + " >> " + ((ToolStripMenuItem)sender).Text + "\n\n>> " + SelectedIsle.Name + "\n\n" + Texte.AreYouSure, Text, MessageBoxButtons.YesNo,

@@ -14,7 +14,6 @@ using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
 using System.Xml.Serialization;
-using TD.EnviroLib;
 using TD.SandDock;
 using CrystalDecisions.CrystalReports.Engine;
 using CrystalDecisions.ReportSource;
@@ -37,7 +36,7 @@ namespace A3000.Manager
 			// Ecc Start und Stop Enabled
 			if (eccStopTD.Tag == null)
 				foreach (Hub ecc in Network.ECCs.ToArray())
-					if (ecc.TD.Phase != TDPhase.Idle)
+					if (ecc.TD.Phase != TDPhase.None)
 					{
 						eccStopTD.Tag = ecc;
 						break;
@@ -46,7 +45,7 @@ namespace A3000.Manager
 			// those targets take priority.
 			if (eccStopTD.Tag == null)
 				foreach (Hub fm in Network.Folders.ToArray())
-					if (fm.TD.Phase != TDPhase.Idle)
+					if (fm.TD.Phase != TDPhase.None)
 					{
 						// A folder that is only Completed is kept as a fallback target, but the
 						// loop goes on looking for one still running. It stops at the first
@@ -225,11 +224,11 @@ namespace A3000.Manager
 			// Abbrechen wurde nicht gedrückt?
 			if (newNodeID != null)
 			{
-				// Valid IDs are 1..64999 in Master mode only, or 65001..65534 in any mode. 0,
+				// Valid IDs are 1..64999 in Expert mode only, or 65001..65534 in any mode. 0,
 				// 65000 and 65535 are never accepted here.
 				int id = Tools.ToInteger(newNodeID);
 				// ID gültig?
-				if (((id != 0) && (id < 65000) && (RunMode == A3kRunMode.Master))
+				if (((id != 0) && (id < 65000) && (RunMode == A3kRunMode.Expert))
 					||
 					((id > 65000) && (id < 65535)))
 				{
@@ -268,7 +267,7 @@ namespace A3000.Manager
 
 		private void idNullAdd_Click(object sender, EventArgs e)
 		{
-			if (RunMode == A3kRunMode.Master)
+			if (RunMode == A3kRunMode.Expert)
 			{
 				// only one nullnode
 				if (IdNodes.ContainsKey("00000"))
@@ -369,7 +368,7 @@ namespace A3000.Manager
 				int id = Tools.ToInteger(newNodeID);
 				// ID gültig?
 				if (MasterMode ||
-					((id != 0) && (id < 65000) && (RunMode == A3kRunMode.Master))
+					((id != 0) && (id < 65000) && (RunMode == A3kRunMode.Expert))
 					||
 					((id > 65000) && (id < 65535)))
 				{
@@ -741,15 +740,15 @@ namespace A3000.Manager
 							ovVoltageSensor3.Visible = lVoltageSensor3.Visible = true;
 							nodeTab.Visible = true;
 							// These lines only ever hide items. An item already hidden stays
-							// hidden, and one that is visible stays so only in Master or
+							// hidden, and one that is visible stays so only in Expert or
 							// Technician mode.
-							nodeToolStrip.Visible = nodeToolStrip.Visible && (RunMode == A3kRunMode.Master || RunMode == A3kRunMode.Technician);
-							tsNodeOperating.Visible = tsNodeOperating.Visible && (RunMode == A3kRunMode.Master || RunMode == A3kRunMode.Technician);
-							tsNodeFlowDuration.Visible = tsNodeFlowDuration.Visible && (RunMode == A3kRunMode.Master || RunMode == A3kRunMode.Technician);
-							tsNodeSensorRange.Visible = tsNodeSensorRange.Visible && (RunMode == A3kRunMode.Master || RunMode == A3kRunMode.Technician);
-							tsNodeTempAction.Visible = tsNodeTempAction.Visible && (RunMode == A3kRunMode.Master || RunMode == A3kRunMode.Technician);
+							nodeToolStrip.Visible = nodeToolStrip.Visible && (RunMode == A3kRunMode.Expert || RunMode == A3kRunMode.Technician);
+							tsNodeOperating.Visible = tsNodeOperating.Visible && (RunMode == A3kRunMode.Expert || RunMode == A3kRunMode.Technician);
+							tsNodeFlowDuration.Visible = tsNodeFlowDuration.Visible && (RunMode == A3kRunMode.Expert || RunMode == A3kRunMode.Technician);
+							tsNodeSensorRange.Visible = tsNodeSensorRange.Visible && (RunMode == A3kRunMode.Expert || RunMode == A3kRunMode.Technician);
+							tsNodeTempAction.Visible = tsNodeTempAction.Visible && (RunMode == A3kRunMode.Expert || RunMode == A3kRunMode.Technician);
 							idMenu.Visible = false;
-							netMenu.Visible = RunMode == A3kRunMode.Master || RunMode == A3kRunMode.Technician;
+							netMenu.Visible = RunMode == A3kRunMode.Expert || RunMode == A3kRunMode.Technician;
 							tlpLive1.Visible = true;
 							if (nodeTab.TabPages.Contains(tabNotes))
 								nodeTab.TabPages.Remove(tabNotes);

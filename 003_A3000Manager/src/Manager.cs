@@ -7,10 +7,6 @@ using System.Windows.Forms;
 using TD.SandDock;
 using TD.Eyefinder;
 
-using A3000.Language;
-using A3000.Ecc;
-using A3000.Report;
-using A3000.Sortings;
 
 namespace A3000.Manager
 {

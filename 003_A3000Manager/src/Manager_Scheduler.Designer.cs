@@ -158,7 +158,7 @@ namespace A3000.Manager
 										{
 											LogEvent.Add(CurrentVersion, Application.ProductName ,"MNr" ,"Scheduler", "Hygiene Flushing " + hub.Name);
 											if(Network.SortByECC) {
-													hub.Handler.SendGroup(((Hub)hub).Address, row["EMGroup"].ToString() == "*" ? 0 : Convert.ToInt32(row["EMGroup"].ToString()), true, new byte[] { (byte)Command.StartHF });
+													hub.Handler.SendGroup(((Hub)hub).Address, row["EMGroup"].ToString() == "*" ? 0 : Convert.ToInt32(row["EMGroup"].ToString()), true, new byte[] { (byte)Command.StartHygFlush });
 											} else {
 												foreach (Node n in Network.GetNodeList(hub, row["EMGroup"].ToString() == "*" ? -1 : Convert.ToInt32(row["EMGroup"].ToString()), 0, false, false, IsOnline:false))
 												{

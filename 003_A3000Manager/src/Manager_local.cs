@@ -1,4 +1,3 @@
-using A3000.A3000Account;
 
 using System;
 
@@ -715,9 +714,9 @@ namespace A3000.Manager
 
         {
 
-            // The info box opens in "new" mode for run modes up to and including BASIC_MODE. The
+            // The info box opens in "new" mode for run modes up to and including Technician. The
             // ID is padded to 5 digits, so 42 becomes "00042".
-            bool is_new = RunMode <= RUN_MODE.BASIC_MODE;
+            bool is_new = RunMode <= A3kRunMode.Technician;
 
             (new IdInfoBox(IdNodes, SelectedNode.Channels.ID.ToString("00000"), is_new)).ShowDialog();
 

@@ -13,13 +13,8 @@ namespace A3000
         DEMO,
         CAN,
 
-        // Namen aus dem Manager: DIRECT/Client = direkt an die ECCs, System/ofeDemoMode = Demo,
         // LOGICAL (Sortierung fest) hat keinen Handler
         LOGICAL,
-        DIRECT = ECC,
-        Client = ECC,
-        System = DEMO,
-        ofeDemoMode = DEMO,
     }
     public enum Command : byte
     {
@@ -39,10 +34,7 @@ namespace A3000
         ReadFlash = 0x68,
         TransferData = 0x69,
         TransferEnd = 0x6A,
-        // Namen aus Node.TransferData und dem Scheduler (gleiche Telegramme)
-        WriteFlash = TransferData,
-        Transfer = TransferEnd,
-        StartHF = StartHygFlush,
+        // Betriebsbedingung einer Gruppe (Scheduler)
         OCMinus = SetDayMode,       // Zone 0 (A)
         OCPlus = SetNightMode,      // Zone 1 (B)
         Reset = 0xFE,
@@ -186,9 +178,7 @@ namespace A3000
         /// </summary>
         Undefined = 200,
         EmergencyStop = 400,
-        // Namen aus dem Manager: Start/Idle = keine TD aktiv, Completed = letzte Phase (fertig)
-        Start = None,
-        Idle = None,
+        // TD beendet (letzte Phase)
         Completed = Phase7
     }
 

@@ -1001,7 +1001,7 @@ namespace A3000
                                 while (TransferProgress < WriteData.Length && (TransferSt & TransferStatus.Error) == 0)
                                 {
                                     Message = new byte[8];
-                                    Message[0] = (byte)Command.WriteFlash;
+                                    Message[0] = (byte)Command.TransferData;
                                     int RestLength = WriteData.Length - TransferProgress;
                                     if (RestLength > 7) RestLength = 7;
                                     Array.Copy(WriteData, TransferProgress, Message, 1, RestLength);
@@ -1023,7 +1023,7 @@ namespace A3000
                                 }
                                 if ((TransferSt & TransferStatus.Error) != 0)
                                     break;
-                                Message = new byte[] { (byte)Command.Transfer, 0, 0, 0, 0, 0, (byte)(TransferId >> 8 & 0xFF), (byte)(TransferId & 0xFF) };
+                                Message = new byte[] { (byte)Command.TransferEnd, 0, 0, 0, 0, 0, (byte)(TransferId >> 8 & 0xFF), (byte)(TransferId & 0xFF) };
                                 TransferSt |= TransferStatus.SendTransferEnd;
                                 TransferSt ^= TransferStatus.Sending;
                                 ECC.Handler.Send(Serial, Message);
@@ -1055,7 +1055,7 @@ namespace A3000
                 TransferSt |= TransferStatus.Error | TransferStatus.Cancel;
                 //Vorgang beenden
                 if ((TransferSt & TransferStatus.Send) != 0)
-                    ECC.Handler.Send(Serial, new byte[] { (byte)Command.Transfer, 0, 0, 0, 0, 0, (byte)(TransferId >> 8 & 0xFF), (byte)(TransferId & 0xFF) });
+                    ECC.Handler.Send(Serial, new byte[] { (byte)Command.TransferEnd, 0, 0, 0, 0, 0, (byte)(TransferId >> 8 & 0xFF), (byte)(TransferId & 0xFF) });
                 TransferProgress = -1;
                 TransferBuffer.Clear();
             }
@@ -4156,10 +4156,6 @@ namespace A3000
             WriteConfig = FunctionProgs | StatisticCfg | TDCfg | SensorCfg | BasicCfg | FarConfig | XBasicCfg,
             Statistic = StatisticData | StatisticRAM,
             StatisticLog = StatisticRAM | StatisticTdOk,
-            // Namen aus dem Manager
-            SensorBus = Sensors,
-            Undefined = None,
-            GetNodeStatistic_all = Statistic,
         }
         [Flags]
         public enum TransferStatus
@@ -4203,13 +4199,6 @@ namespace A3000
             Mode13 = 13,
             Init = 14,
             IsleLock = 15,
-            // Namen aus dem Manager
-            Run = On,
-            Message = On,
-            OperationOn = On,
-            OperationOff = Off,
-            CleaningAll = Cleaning,
-            EmeOn = Emergyncy,
         }
         public enum ActorState
         {
