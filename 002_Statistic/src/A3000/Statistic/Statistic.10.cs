@@ -8,7 +8,7 @@ using System.Windows.Forms;
 
 namespace A3000.Statistic
 {
-  public class Statistic : Form
+  public partial class Statistic : Form
   {
     /// <summary>
     /// Static fields initialize in textual order, so each path must stay below the ones it
@@ -89,28 +89,28 @@ namespace A3000.Statistic
 
     public class PrintInfo
     {
-      public float col_numFFFF;
-      public float col_char06;
-      public float col_char20;
-      public float col_DateTime;
-      public float col_step;
-      public float col_spaceMes;
+      public int col_numFFFF;
+      public int col_char06;
+      public int col_char20;
+      public int col_DateTime;
+      public int col_step;
+      public int col_spaceMes;
       public string col_spaceTxt;
-      public float col_Date;
-      public float col_EmSerial;
-      public float col_EmName;
-      public float col_TdLast_h;
-      public float col_TdSuccess;
-      public float col_FixHyg;
-      public float col_DynHyg;
-      public float col_Hyg_h;
-      public float col_FixHyg_h;
-      public float col_DynHyg_h;
-      public float col_Counter;
-      public float col_Runtime;
-      public float col_Action;
-      public float col_OpTime;
-      public float col_OpVoltage;
+      public int col_Date;
+      public int col_EmSerial;
+      public int col_EmName;
+      public int col_TdLast_h;
+      public int col_TdSuccess;
+      public int col_FixHyg;
+      public int col_DynHyg;
+      public int col_Hyg_h;
+      public int col_FixHyg_h;
+      public int col_DynHyg_h;
+      public int col_Counter;
+      public int col_Runtime;
+      public int col_Action;
+      public int col_OpTime;
+      public int col_OpVoltage;
       public Font FontHeader;
       public Font FontUnderline;
       public Font FontRegulare;

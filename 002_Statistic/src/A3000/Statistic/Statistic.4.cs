@@ -6,12 +6,6 @@ using System.Windows.Forms;
 using System.Drawing.Drawing2D;
 using System.Drawing.Printing;
 using System.Text;
-using System.Data.SqlServerCe;     // Mit installiertem SQL CE Runtime Komponenten
-
-using ModuleLib;
-using SqlCeControlLib;
-using Aqua3000AccessLib;
-
 using A3000.Statistic.Properties;
 
 

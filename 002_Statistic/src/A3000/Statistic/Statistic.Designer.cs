@@ -11,28 +11,28 @@ namespace A3000.Statistic
     {
         private void SetPrintMeasures(Graphics ReportPageGraphics)
         {
-            ActPrintInfo.col_numFFFF = ReportPageGraphics.MeasureString("65.535", ActPrintInfo.FontTableText).Width;
-            ActPrintInfo.col_char06 = ReportPageGraphics.MeasureString("xxxxxx", ActPrintInfo.FontTableText).Width;
-            ActPrintInfo.col_char20 = ReportPageGraphics.MeasureString("xxxxxxxxxxxxxxxxxxxx", ActPrintInfo.FontTableText).Width;
-            ActPrintInfo.col_DateTime = ReportPageGraphics.MeasureString(DateTime.Now.ToString() + " AM", ActPrintInfo.FontTableText).Width;
-            ActPrintInfo.col_step = ReportPageGraphics.MeasureString("x", ActPrintInfo.FontTableText).Width;
-            ActPrintInfo.col_spaceMes = ReportPageGraphics.MeasureString(" ", ActPrintInfo.FontTableText).Width;
+            ActPrintInfo.col_numFFFF = (int)ReportPageGraphics.MeasureString("65.535", ActPrintInfo.FontTableText).Width;
+            ActPrintInfo.col_char06 = (int)ReportPageGraphics.MeasureString("xxxxxx", ActPrintInfo.FontTableText).Width;
+            ActPrintInfo.col_char20 = (int)ReportPageGraphics.MeasureString("xxxxxxxxxxxxxxxxxxxx", ActPrintInfo.FontTableText).Width;
+            ActPrintInfo.col_DateTime = (int)ReportPageGraphics.MeasureString(DateTime.Now.ToString() + " AM", ActPrintInfo.FontTableText).Width;
+            ActPrintInfo.col_step = (int)ReportPageGraphics.MeasureString("x", ActPrintInfo.FontTableText).Width;
+            ActPrintInfo.col_spaceMes = (int)ReportPageGraphics.MeasureString(" ", ActPrintInfo.FontTableText).Width;
             ActPrintInfo.col_spaceTxt = " ";
-            ActPrintInfo.col_Date = Math.Max(ReportPageGraphics.MeasureString(Properties.Texte.Col_DateTime, ActPrintInfo.FontTableText).Width, ActPrintInfo.col_DateTime) + ActPrintInfo.col_spaceMes;
-            ActPrintInfo.col_EmSerial = Math.Max(ReportPageGraphics.MeasureString(Properties.Texte.Col_EmSerial, ActPrintInfo.FontTableText).Width, ActPrintInfo.col_char06) + ActPrintInfo.col_spaceMes;
-            ActPrintInfo.col_EmName = Math.Max(ReportPageGraphics.MeasureString(Properties.Texte.Col_EmName, ActPrintInfo.FontTableText).Width, ActPrintInfo.col_char20) + ActPrintInfo.col_spaceMes;
-            ActPrintInfo.col_TdLast_h = Math.Max(ReportPageGraphics.MeasureString(Properties.Texte.Col_TdLast_h, ActPrintInfo.FontTableText).Width, ActPrintInfo.col_numFFFF) + ActPrintInfo.col_spaceMes;
-            ActPrintInfo.col_TdSuccess = Math.Max(ReportPageGraphics.MeasureString(Properties.Texte.TD_OK, ActPrintInfo.FontTableText).Width, ReportPageGraphics.MeasureString(Properties.Texte.TD_Failed, ActPrintInfo.FontTableText).Width) + ActPrintInfo.col_spaceMes;
-            ActPrintInfo.col_FixHyg = Math.Max(ReportPageGraphics.MeasureString(Properties.Texte.Col_HyfLast, ActPrintInfo.FontTableText).Width, ActPrintInfo.col_numFFFF) + ActPrintInfo.col_spaceMes;
-            ActPrintInfo.col_DynHyg = Math.Max(ReportPageGraphics.MeasureString(Properties.Texte.Col_HydLast, ActPrintInfo.FontTableText).Width, ActPrintInfo.col_numFFFF) + ActPrintInfo.col_spaceMes;
-            ActPrintInfo.col_Hyg_h = Math.Max(ReportPageGraphics.MeasureString(Properties.Texte.Col_HygLast_h, ActPrintInfo.FontTableText).Width, ActPrintInfo.col_numFFFF) + ActPrintInfo.col_spaceMes;
-            ActPrintInfo.col_FixHyg_h = Math.Max(ReportPageGraphics.MeasureString(Properties.Texte.Col_HyfLast_h, ActPrintInfo.FontTableText).Width, ActPrintInfo.col_numFFFF) + ActPrintInfo.col_spaceMes;
-            ActPrintInfo.col_DynHyg_h = Math.Max(ReportPageGraphics.MeasureString(Properties.Texte.Col_HydLast_h, ActPrintInfo.FontTableText).Width, ActPrintInfo.col_numFFFF) + ActPrintInfo.col_spaceMes;
-            ActPrintInfo.col_Counter = Math.Max(ReportPageGraphics.MeasureString(Properties.Texte.Col_A1Counter, ActPrintInfo.FontTableText).Width, ActPrintInfo.col_numFFFF) + ActPrintInfo.col_spaceMes;
-            ActPrintInfo.col_Runtime = Math.Max(ReportPageGraphics.MeasureString(Properties.Texte.Col_A1Runtime, ActPrintInfo.FontTableText).Width, ActPrintInfo.col_numFFFF) + ActPrintInfo.col_spaceMes;
-            ActPrintInfo.col_Action = Math.Max(ReportPageGraphics.MeasureString(Properties.Texte.Col_Action1Counter, ActPrintInfo.FontTableText).Width, ActPrintInfo.col_numFFFF) + ActPrintInfo.col_spaceMes;
-            ActPrintInfo.col_OpTime = Math.Max(ReportPageGraphics.MeasureString(Properties.Texte.Col_OpTime, ActPrintInfo.FontTableText).Width, ActPrintInfo.col_numFFFF) + ActPrintInfo.col_spaceMes;
-            ActPrintInfo.col_OpVoltage = Math.Max(ReportPageGraphics.MeasureString(Properties.Texte.Col_OpVoltage, ActPrintInfo.FontTableText).Width, ActPrintInfo.col_numFFFF) + ActPrintInfo.col_spaceMes;
+            ActPrintInfo.col_Date = (int)(Math.Max(ReportPageGraphics.MeasureString(Properties.Texte.Col_DateTime, ActPrintInfo.FontTableText).Width, ActPrintInfo.col_DateTime) + ActPrintInfo.col_spaceMes);
+            ActPrintInfo.col_EmSerial = (int)(Math.Max(ReportPageGraphics.MeasureString(Properties.Texte.Col_EmSerial, ActPrintInfo.FontTableText).Width, ActPrintInfo.col_char06) + ActPrintInfo.col_spaceMes);
+            ActPrintInfo.col_EmName = (int)(Math.Max(ReportPageGraphics.MeasureString(Properties.Texte.Col_EmName, ActPrintInfo.FontTableText).Width, ActPrintInfo.col_char20) + ActPrintInfo.col_spaceMes);
+            ActPrintInfo.col_TdLast_h = (int)(Math.Max(ReportPageGraphics.MeasureString(Properties.Texte.Col_TdLast_h, ActPrintInfo.FontTableText).Width, ActPrintInfo.col_numFFFF) + ActPrintInfo.col_spaceMes);
+            ActPrintInfo.col_TdSuccess = (int)(Math.Max(ReportPageGraphics.MeasureString(Properties.Texte.TD_OK, ActPrintInfo.FontTableText).Width, ReportPageGraphics.MeasureString(Properties.Texte.TD_Failed, ActPrintInfo.FontTableText).Width) + ActPrintInfo.col_spaceMes);
+            ActPrintInfo.col_FixHyg = (int)(Math.Max(ReportPageGraphics.MeasureString(Properties.Texte.Col_HyfLast, ActPrintInfo.FontTableText).Width, ActPrintInfo.col_numFFFF) + ActPrintInfo.col_spaceMes);
+            ActPrintInfo.col_DynHyg = (int)(Math.Max(ReportPageGraphics.MeasureString(Properties.Texte.Col_HydLast, ActPrintInfo.FontTableText).Width, ActPrintInfo.col_numFFFF) + ActPrintInfo.col_spaceMes);
+            ActPrintInfo.col_Hyg_h = (int)(Math.Max(ReportPageGraphics.MeasureString(Properties.Texte.Col_HygLast_h, ActPrintInfo.FontTableText).Width, ActPrintInfo.col_numFFFF) + ActPrintInfo.col_spaceMes);
+            ActPrintInfo.col_FixHyg_h = (int)(Math.Max(ReportPageGraphics.MeasureString(Properties.Texte.Col_HyfLast_h, ActPrintInfo.FontTableText).Width, ActPrintInfo.col_numFFFF) + ActPrintInfo.col_spaceMes);
+            ActPrintInfo.col_DynHyg_h = (int)(Math.Max(ReportPageGraphics.MeasureString(Properties.Texte.Col_HydLast_h, ActPrintInfo.FontTableText).Width, ActPrintInfo.col_numFFFF) + ActPrintInfo.col_spaceMes);
+            ActPrintInfo.col_Counter = (int)(Math.Max(ReportPageGraphics.MeasureString(Properties.Texte.Col_A1Counter, ActPrintInfo.FontTableText).Width, ActPrintInfo.col_numFFFF) + ActPrintInfo.col_spaceMes);
+            ActPrintInfo.col_Runtime = (int)(Math.Max(ReportPageGraphics.MeasureString(Properties.Texte.Col_A1Runtime, ActPrintInfo.FontTableText).Width, ActPrintInfo.col_numFFFF) + ActPrintInfo.col_spaceMes);
+            ActPrintInfo.col_Action = (int)(Math.Max(ReportPageGraphics.MeasureString(Properties.Texte.Col_Action1Counter, ActPrintInfo.FontTableText).Width, ActPrintInfo.col_numFFFF) + ActPrintInfo.col_spaceMes);
+            ActPrintInfo.col_OpTime = (int)(Math.Max(ReportPageGraphics.MeasureString(Properties.Texte.Col_OpTime, ActPrintInfo.FontTableText).Width, ActPrintInfo.col_numFFFF) + ActPrintInfo.col_spaceMes);
+            ActPrintInfo.col_OpVoltage = (int)(Math.Max(ReportPageGraphics.MeasureString(Properties.Texte.Col_OpVoltage, ActPrintInfo.FontTableText).Width, ActPrintInfo.col_numFFFF) + ActPrintInfo.col_spaceMes);
             ActPrintInfo.SetMeasures = false;
         }
 
@@ -44,21 +44,21 @@ namespace A3000.Statistic
             ActPrintInfo.col_char20 = "xxxxxxxxxxxxxxxxxxxx".Length;
             ActPrintInfo.col_DateTime = DateTime.Now.ToString().Length + " AM".Length;
             ActPrintInfo.col_spaceTxt = " ";
-            ActPrintInfo.col_Date = Math.Max((float)Properties.Texte.Col_DateTime.Length, ActPrintInfo.col_DateTime);
-            ActPrintInfo.col_EmSerial = Math.Max((float)Properties.Texte.Col_EmSerial.Length, ActPrintInfo.col_char06);
-            ActPrintInfo.col_EmName = Math.Max((float)Properties.Texte.Col_EmName.Length, ActPrintInfo.col_char20);
-            ActPrintInfo.col_TdLast_h = Math.Max((float)Properties.Texte.Col_TdLast_h.Length, ActPrintInfo.col_numFFFF);
+            ActPrintInfo.col_Date = Math.Max(Properties.Texte.Col_DateTime.Length, ActPrintInfo.col_DateTime);
+            ActPrintInfo.col_EmSerial = Math.Max(Properties.Texte.Col_EmSerial.Length, ActPrintInfo.col_char06);
+            ActPrintInfo.col_EmName = Math.Max(Properties.Texte.Col_EmName.Length, ActPrintInfo.col_char20);
+            ActPrintInfo.col_TdLast_h = Math.Max(Properties.Texte.Col_TdLast_h.Length, ActPrintInfo.col_numFFFF);
             ActPrintInfo.col_TdSuccess = Math.Max(Properties.Texte.TD_OK.Length, Properties.Texte.TD_Failed.Length);
-            ActPrintInfo.col_FixHyg = Math.Max((float)Properties.Texte.Col_HyfLast.Length, ActPrintInfo.col_numFFFF);
-            ActPrintInfo.col_DynHyg = Math.Max((float)Properties.Texte.Col_HydLast.Length, ActPrintInfo.col_numFFFF);
-            ActPrintInfo.col_Hyg_h = Math.Max((float)Properties.Texte.Col_HygLast_h.Length, ActPrintInfo.col_numFFFF);
-            ActPrintInfo.col_FixHyg_h = Math.Max((float)Properties.Texte.Col_HyfLast_h.Length, ActPrintInfo.col_numFFFF);
-            ActPrintInfo.col_DynHyg_h = Math.Max((float)Properties.Texte.Col_HydLast_h.Length, ActPrintInfo.col_numFFFF);
-            ActPrintInfo.col_Counter = Math.Max((float)Properties.Texte.Col_A1Counter.Length, ActPrintInfo.col_numFFFF);
-            ActPrintInfo.col_Runtime = Math.Max((float)Properties.Texte.Col_A1Runtime.Length, ActPrintInfo.col_numFFFF);
-            ActPrintInfo.col_Action = Math.Max((float)Properties.Texte.Col_Action1Counter.Length, ActPrintInfo.col_numFFFF);
-            ActPrintInfo.col_OpTime = Math.Max((float)Properties.Texte.Col_OpTime.Length, ActPrintInfo.col_numFFFF);
-            ActPrintInfo.col_OpVoltage = Math.Max((float)Properties.Texte.Col_OpVoltage.Length, ActPrintInfo.col_numFFFF);
+            ActPrintInfo.col_FixHyg = Math.Max(Properties.Texte.Col_HyfLast.Length, ActPrintInfo.col_numFFFF);
+            ActPrintInfo.col_DynHyg = Math.Max(Properties.Texte.Col_HydLast.Length, ActPrintInfo.col_numFFFF);
+            ActPrintInfo.col_Hyg_h = Math.Max(Properties.Texte.Col_HygLast_h.Length, ActPrintInfo.col_numFFFF);
+            ActPrintInfo.col_FixHyg_h = Math.Max(Properties.Texte.Col_HyfLast_h.Length, ActPrintInfo.col_numFFFF);
+            ActPrintInfo.col_DynHyg_h = Math.Max(Properties.Texte.Col_HydLast_h.Length, ActPrintInfo.col_numFFFF);
+            ActPrintInfo.col_Counter = Math.Max(Properties.Texte.Col_A1Counter.Length, ActPrintInfo.col_numFFFF);
+            ActPrintInfo.col_Runtime = Math.Max(Properties.Texte.Col_A1Runtime.Length, ActPrintInfo.col_numFFFF);
+            ActPrintInfo.col_Action = Math.Max(Properties.Texte.Col_Action1Counter.Length, ActPrintInfo.col_numFFFF);
+            ActPrintInfo.col_OpTime = Math.Max(Properties.Texte.Col_OpTime.Length, ActPrintInfo.col_numFFFF);
+            ActPrintInfo.col_OpVoltage = Math.Max(Properties.Texte.Col_OpVoltage.Length, ActPrintInfo.col_numFFFF);
             ActPrintInfo.SetMeasures = false;
         }
 
