@@ -152,15 +152,15 @@ namespace A3000.Manager
             foreach (Control ctrl in gbStartWorkLevel.Controls)
             {
                 // Locking depends on the declaration order of A3kRunMode. A group is editable only
-                // when the current level's value is at or below Maintenance, so reordering that
+                // when the current level's value is at or below Technician, so reordering that
                 // enum changes who may edit these settings. Every group below uses the same test.
-                ctrl.Enabled = Manager.RunMode <= Manager.A3kRunMode.Maintenance;
+                ctrl.Enabled = Manager.RunMode <= Manager.A3kRunMode.Technician;
             }
 
             // Autostart
             foreach (Control ctrl in gbAutostart.Controls)
             {
-                ctrl.Enabled = Manager.RunMode <= Manager.A3kRunMode.Maintenance;
+                ctrl.Enabled = Manager.RunMode <= Manager.A3kRunMode.Technician;
             }
 
             // Monitoring
@@ -168,7 +168,7 @@ namespace A3000.Manager
 
             foreach (Control ctrl in groupBoxEasyButton.Controls)
             {
-                ctrl.Enabled = Manager.RunMode <= Manager.A3kRunMode.Maintenance;
+                ctrl.Enabled = Manager.RunMode <= Manager.A3kRunMode.Technician;
             }
 
 
@@ -178,19 +178,19 @@ namespace A3000.Manager
             // EthernetConfig
             foreach (Control ctrl in gbEthernetConfig.Controls)
             {
-                ctrl.Enabled = Manager.RunMode <= Manager.A3kRunMode.Maintenance;
+                ctrl.Enabled = Manager.RunMode <= Manager.A3kRunMode.Technician;
             }
 
             // NetworkLogging
             foreach (Control ctrl in gbNetworkLogging.Controls)
             {
-                ctrl.Enabled = Manager.RunMode <= Manager.A3kRunMode.Maintenance;
+                ctrl.Enabled = Manager.RunMode <= Manager.A3kRunMode.Technician;
             }
 
             // NwBackground
             foreach (Control ctrl in gbNwBackground.Controls)
             {
-                ctrl.Enabled = Manager.RunMode <= Manager.A3kRunMode.Maintenance;
+                ctrl.Enabled = Manager.RunMode <= Manager.A3kRunMode.Technician;
             }
 
             // This must run after the loop above, because that loop enables every child at once.
@@ -202,7 +202,7 @@ namespace A3000.Manager
             // FtBackground
             foreach (Control ctrl in gbFtBackground.Controls)
             {
-                ctrl.Enabled = Manager.RunMode <= Manager.A3kRunMode.Maintenance;
+                ctrl.Enabled = Manager.RunMode <= Manager.A3kRunMode.Technician;
             }
 
             // Same dependency chain as the network background, and it must also follow the group
@@ -213,32 +213,32 @@ namespace A3000.Manager
             // Sound
             foreach (Control ctrl in gbSoundActor.Controls)
             {
-                ctrl.Enabled = Manager.RunMode <= Manager.A3kRunMode.Maintenance;
+                ctrl.Enabled = Manager.RunMode <= Manager.A3kRunMode.Technician;
             }
             foreach (Control ctrl in gbSoundSensor.Controls)
             {
-                ctrl.Enabled = Manager.RunMode <= Manager.A3kRunMode.Maintenance;
+                ctrl.Enabled = Manager.RunMode <= Manager.A3kRunMode.Technician;
             }
             foreach (Control ctrl in gbSoundWarning.Controls)
             {
-                ctrl.Enabled = Manager.RunMode <= Manager.A3kRunMode.Maintenance;
+                ctrl.Enabled = Manager.RunMode <= Manager.A3kRunMode.Technician;
             }
 
             // Project
             foreach (Control ctrl in gbProject.Controls)
             {
-                ctrl.Enabled = Manager.RunMode <= Manager.A3kRunMode.Maintenance;
+                ctrl.Enabled = Manager.RunMode <= Manager.A3kRunMode.Technician;
             }
 
             // Statistics
             foreach (Control ctrl in gbLogFunctionStatistics.Controls)
             {
-                ctrl.Enabled = Manager.RunMode <= Manager.A3kRunMode.Maintenance;
+                ctrl.Enabled = Manager.RunMode <= Manager.A3kRunMode.Technician;
             }
 
             foreach (Control ctrl in gbCalculaition.Controls)
             {
-                ctrl.Enabled = Manager.RunMode <= Manager.A3kRunMode.Maintenance;
+                ctrl.Enabled = Manager.RunMode <= Manager.A3kRunMode.Technician;
             }
 
 
@@ -246,7 +246,7 @@ namespace A3000.Manager
             // Language
             foreach (Control ctrl in gbLanguage.Controls)
             {
-                ctrl.Enabled = Manager.RunMode <= Manager.A3kRunMode.Maintenance;
+                ctrl.Enabled = Manager.RunMode <= Manager.A3kRunMode.Technician;
             }
         }
 
