@@ -658,9 +658,8 @@ namespace A3000.Manager
                 RegistryKey rk = Registry.LocalMachine;
                 RegistryKey rk2 = Registry.LocalMachine;
 
-                // Assumes the uninstall key and each of its subkeys can be opened; OpenSubKey
-                // returns null otherwise.
-                foreach (string sk1s in rk.OpenSubKey(s).GetSubKeyNames())
+                // Without an uninstall key (e.g. under Mono) nothing counts as installed.
+                foreach (string sk1s in rk.OpenSubKey(s)?.GetSubKeyNames() ?? new string[0])
                 {
                     object temp = rk2.OpenSubKey(s + "\\" + sk1s).GetValue("DisplayName");
                     if (temp != null)
