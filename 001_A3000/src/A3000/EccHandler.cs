@@ -178,7 +178,8 @@ namespace A3000
 
         private void Dispatch(IPEndPoint from, byte[] d)
         {
-            if (d.Length < 4)
+            // eigene Konfigurationstelegramme (ueber die Multicast-Gruppe zurueck) sind keine ECC
+            if (d.Length < 4 || d[0] == EccConfig)
                 return;
             // eine ECC, die sich zum ersten Mal meldet, wird ein Hub im Netz
             string address = from.Address.ToString();
