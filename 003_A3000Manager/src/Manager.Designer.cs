@@ -786,6 +786,7 @@ namespace A3000.Manager
             bTestReset = C<Button>("bTestReset", "Reset module");
             cbTestAutoOn = C<CheckBox>("cbTestAutoOn", "Automatic switch-on");
             tsbPasteProjectData = I<ToolStripButton>("tsbPasteProjectData", "Paste project data");
+            tsbCreateReport = I<ToolStripButton>("tsbCreateReport", "Create report");
             chbReportKopf = C<CheckBox>("chbReportKopf", "Cover page");
             chbReportKonfig = C<CheckBox>("chbReportKonfig", "Configuration");
             chbReportUnterschrift = C<CheckBox>("chbReportUnterschrift", "Service / signatures");
@@ -1483,6 +1484,7 @@ namespace A3000.Manager
             tscbMasterFlowDurationChannel.DropDownStyle = tscbMasterSensorRangeChannel.DropDownStyle = tscbMasterTempSensor.DropDownStyle = ComboBoxStyle.DropDownList;
             tsbSaveReportSettings.ToolTipText = "Save report settings";
             tsbLoadReportSettings.ToolTipText = "Load report settings";
+            tsbCreateReport.Click += tsbCreateReport_Click;
             tsbSaveReportSettings.Click += (s, e) => SaveReportParameterFields();
             tsbLoadReportSettings.Click += (s, e) => LoadeReportParameterFields();
             tsbPasteProjectData.Enabled = false;
@@ -1782,7 +1784,7 @@ namespace A3000.Manager
             Lay(gb_IDInfoFunktion, tv_IDInfoFunktion);
             f18.Controls.AddRange(new Control[] { groupBox46, groupBox101, groupBox102, gb_IDInfoEinstellungen, gb_IDInfoFunktion });
             tabNotesEditor.Controls.AddRange(new Control[] { f18 });
-            tsReport.Items.AddRange(new ToolStripItem[] { tsbLoadReportSettings, tsbSaveReportSettings, new ToolStripSeparator(),
+            tsReport.Items.AddRange(new ToolStripItem[] { tsbCreateReport, tsbLoadReportSettings, tsbSaveReportSettings, new ToolStripSeparator(),
                 tsbPasteProjectData });
             Lay(gbReport, "Report type", cbReportTyp, chbReportKopf, chbReportAddressee, chbReportKonfig, chbReportEccs, chbReportFittings,
                 chbReportModule, chbReportIDInfo, chbReportUnterschrift);

@@ -142,6 +142,20 @@ namespace A3000.Manager
         }
 
         /// <summary>
+        /// tsbCreateReport: fills the report with the texts and the parameters of the report pane
+        /// and shows it.
+        /// </summary>
+        private void tsbCreateReport_Click(object sender, EventArgs e)
+        {
+            RptEccsNodes rpt = new RptEccsNodes();
+            SetReportText(ref rpt);
+            SetReportParameterFields(ref rpt);
+            Form preview = new Form { Text = tsbCreateReport.Text, Size = new Size(800, 600) };
+            preview.Controls.Add(new CrystalDecisions.Windows.Forms.CrystalReportViewer { Dock = DockStyle.Fill, ReportSource = rpt });
+            preview.Show(this);
+        }
+
+        /// <summary>
         /// Sets the text of the text object objectName in a section of the report.
         /// </summary>
         private void SetReportTextObjects(Section section, string objectName, string text)
