@@ -12,30 +12,6 @@ namespace A3000.Tests
     [Collection("Network")]
     public class CommHandlerTests
     {
-        private class Host : IA3000Host
-        {
-            public List<Node> Added = new List<Node>(), Changed = new List<Node>();
-            public List<Node.TransferParts> Read = new List<Node.TransferParts>();
-            public IntPtr Handle => IntPtr.Zero;
-            public void IsleClicked(Hub hub) { }
-            public void IsleAdded(Hub hub) { }
-            public void IsleRemoved(Hub hub) { }
-            public void IsleConfigurationChanged(Hub hub, string OldName) { }
-            public void NodeAdded(Node node) { lock (Added) Added.Add(node); }
-            public void NodeRemoved(Node node) { }
-            public void NodeClicked(Node node) { }
-            public void NodeSensor(Node node) { }
-            public void NodeActor(Node node) { }
-            public void NodeConfigurationRead(Node node, Node.TransferParts Part) { lock (Read) Read.Add(Part); }
-            public void NodeStatisticRead(Node node) { }
-            public void NodeConfigurationChanged(Node node, bool NewNode) { lock (Changed) Changed.Add(node); }
-            public void NodeWarnigsChanged(Node node) { }
-            public void Log(Node node, string message) { }
-            public void Log(Hub hub, string message) { }
-            public void Trace(string text, Color col) { }
-            public void SetTrace(bool trace) { }
-        }
-
         // answers like a module: acks commands, serves reads from and stores writes into its memory
         private class Module : CommHandler
         {
@@ -89,7 +65,7 @@ namespace A3000.Tests
         [Fact]
         public void HeartbeatOfUnknownSerialAddsNodeAndSetsItsState()
         {
-            var host = new Host();
+            var host = new TestHost();
             Network.Host = host;
             var module = new Module();
             var ecc = new Hub("ECC HB", module);
@@ -117,7 +93,7 @@ namespace A3000.Tests
         [Fact]
         public void ReadRequestIsAnsweredWithTransferDataIntoTheConfiguration()
         {
-            var host = new Host();
+            var host = new TestHost();
             Network.Host = host;
             var module = new Module();
             var ecc = new Hub("ECC RD", module);
@@ -142,7 +118,7 @@ namespace A3000.Tests
         [Fact]
         public void WriteIsSentInAckedPacketsAndReadBack()
         {
-            Network.Host = new Host();
+            Network.Host = new TestHost();
             var module = new Module();
             var ecc = new Hub("ECC WR", module);
             Node node = Network.AddNode("C0FF03", "C0FF03", 1, null, ecc);
@@ -163,7 +139,7 @@ namespace A3000.Tests
         [Fact]
         public void CommandsWaitForTheModulesAck()
         {
-            Network.Host = new Host();
+            Network.Host = new TestHost();
             var module = new Module();
             var ecc = new Hub("ECC ACK", module);
             Node node = Network.AddNode("C0FF04", "C0FF04", 1, null, ecc);
@@ -181,7 +157,7 @@ namespace A3000.Tests
         [Fact]
         public void DemoNodeStaysAliveAndEchoesModeAndZone()
         {
-            Network.Host = new Host();
+            Network.Host = new TestHost();
             var demo = new DemoHandler();
             var hub = new Hub("Demo", demo);
             Node node = Network.AddNode("D0FF01", "Demo 1", 2, null, hub);

@@ -14,28 +14,6 @@ namespace A3000.Tests
     [Collection("Network")]
     public class DialogTests : IDisposable
     {
-        private class Host : IA3000Host
-        {
-            public IntPtr Handle => IntPtr.Zero;
-            public void IsleClicked(Hub hub) { }
-            public void IsleAdded(Hub hub) { }
-            public void IsleRemoved(Hub hub) { }
-            public void IsleConfigurationChanged(Hub hub, string OldName) { }
-            public void NodeAdded(Node node) { }
-            public void NodeRemoved(Node node) { }
-            public void NodeClicked(Node node) { }
-            public void NodeSensor(Node node) { }
-            public void NodeActor(Node node) { }
-            public void NodeConfigurationRead(Node node, Node.TransferParts Part) { }
-            public void NodeStatisticRead(Node node) { }
-            public void NodeConfigurationChanged(Node node, bool NewNode) { }
-            public void NodeWarnigsChanged(Node node) { }
-            public void Log(Node node, string message) { }
-            public void Log(Hub hub, string message) { }
-            public void Trace(string text, Color col) { }
-            public void SetTrace(bool trace) { }
-        }
-
         // modules behind one ECC: a memory per serial, reads served from it, writes and flash data stored in it
         private class Modules : CommHandler
         {
@@ -83,7 +61,7 @@ namespace A3000.Tests
 
         public DialogTests()
         {
-            Network.Host = new Host();
+            Network.Host = new TestHost();
             Hub ecc = new Hub("ECC DLG", modules);
             foreach (string serial in new[] { "D1A001", "D1A002" })
             {

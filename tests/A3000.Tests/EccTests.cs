@@ -15,30 +15,7 @@ namespace A3000.Tests
     [Collection("Network")]
     public class EccTests : IDisposable
     {
-        private class Host : IA3000Host
-        {
-            public List<Hub> Isles = new List<Hub>();
-            public IntPtr Handle => IntPtr.Zero;
-            public void IsleClicked(Hub hub) { }
-            public void IsleAdded(Hub hub) { lock (Isles) Isles.Add(hub); }
-            public void IsleRemoved(Hub hub) { }
-            public void IsleConfigurationChanged(Hub hub, string OldName) { }
-            public void NodeAdded(Node node) { }
-            public void NodeRemoved(Node node) { }
-            public void NodeClicked(Node node) { }
-            public void NodeSensor(Node node) { }
-            public void NodeActor(Node node) { }
-            public void NodeConfigurationRead(Node node, Node.TransferParts Part) { }
-            public void NodeStatisticRead(Node node) { }
-            public void NodeConfigurationChanged(Node node, bool NewNode) { }
-            public void NodeWarnigsChanged(Node node) { }
-            public void Log(Node node, string message) { }
-            public void Log(Hub hub, string message) { }
-            public void Trace(string text, Color col) { }
-            public void SetTrace(bool trace) { }
-        }
-
-        private readonly Host host = new Host();
+        private readonly TestHost host = new TestHost();
         private readonly Controller Sim;
         private readonly Hub Ecc;
         private Node Node1;

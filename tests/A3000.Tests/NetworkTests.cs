@@ -10,28 +10,6 @@ namespace A3000.Tests
     [Collection("Network")]
     public class NetworkTests : IDisposable
     {
-        private class Host : IA3000Host
-        {
-            public IntPtr Handle => IntPtr.Zero;
-            public void IsleClicked(Hub hub) { }
-            public void IsleAdded(Hub hub) { }
-            public void IsleRemoved(Hub hub) { }
-            public void IsleConfigurationChanged(Hub hub, string OldName) { }
-            public void NodeAdded(Node node) { }
-            public void NodeRemoved(Node node) { }
-            public void NodeClicked(Node node) { }
-            public void NodeSensor(Node node) { }
-            public void NodeActor(Node node) { }
-            public void NodeConfigurationRead(Node node, Node.TransferParts Part) { }
-            public void NodeStatisticRead(Node node) { }
-            public void NodeConfigurationChanged(Node node, bool NewNode) { }
-            public void NodeWarnigsChanged(Node node) { }
-            public void Log(Node node, string message) { }
-            public void Log(Hub hub, string message) { }
-            public void Trace(string text, Color col) { }
-            public void SetTrace(bool trace) { }
-        }
-
         private readonly string Dir = Path.Combine(Path.GetTempPath(), "nettest" + Guid.NewGuid().ToString("N"));
 
         public NetworkTests()
@@ -59,7 +37,7 @@ namespace A3000.Tests
         // ECC 127.0.0.1:5001 with two modules, a folder with one of them
         private static Node BuildProject()
         {
-            Network.Initialize(new Host(), null, HandlerMode.DEMO);
+            Network.Initialize(new TestHost(), null, HandlerMode.DEMO);
             Hub ecc = Network.AddIsle("127.0.0.1:5001", Network.Handler);
             Network.RenameIsle(ecc, "Hall\\A");
             ecc.Notes = "line 1\r\nline 2";
@@ -87,7 +65,7 @@ namespace A3000.Tests
             string file = Path.Combine(Dir, "p.network");
             Network.SaveNetwork(file);
 
-            Network.Initialize(new Host(), null, HandlerMode.DEMO);
+            Network.Initialize(new TestHost(), null, HandlerMode.DEMO);
             Assert.Empty(Network.Nodes);
             Network.LoadNetwork(file);
 
@@ -117,7 +95,7 @@ namespace A3000.Tests
             BuildProject();
             string file = Path.Combine(Dir, "d.network");
             Network.SaveNetwork(file);
-            Network.Initialize(new Host(), null, HandlerMode.DEMO);
+            Network.Initialize(new TestHost(), null, HandlerMode.DEMO);
             Network.LoadNetwork(file);
             Node node = Network.GetNode("00A1B3");
 
@@ -138,7 +116,7 @@ namespace A3000.Tests
             BuildProject();
             Network.SaveNetwork(project);
             Network.ConfigFile.Read(ini);
-            Network.Initialize(new Host(), project, HandlerMode.DEMO);
+            Network.Initialize(new TestHost(), project, HandlerMode.DEMO);
             Assert.Empty(Network.Nodes);            // AutoProject off
             Network.Configuration.EccPort = 4321;
             Network.Configuration.Language = "de-de";
@@ -155,7 +133,7 @@ namespace A3000.Tests
             Assert.True(Network.ConfigFile.GetBool("Options", "AutoProject", false));
             Assert.Equal("c:\\x y.png", Network.ConfigFile.GetString("Background", "ExNwBgImagePath", ""));
             Network.Configuration.AutoProject = true;
-            Network.Initialize(new Host(), project, HandlerMode.DEMO);
+            Network.Initialize(new TestHost(), project, HandlerMode.DEMO);
             Assert.Equal(4321, Network.Configuration.EccPort);
             Assert.Equal("de-de", Network.Configuration.Language);
             Assert.Equal(2, Network.Nodes.Count);
