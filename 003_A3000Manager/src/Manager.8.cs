@@ -620,7 +620,7 @@ namespace A3000.Manager {
 
         private void EccReadIDFromModules_Click(object sender, EventArgs e) { ReadNodeConfigurations(SelectedIsle); }
 
-        private void EccReadStatisticsFromModules_Click(object sender, EventArgs e) { EccStatistic(SelectedIsle, 0, null, true); }
+        private void EccReadStatisticsFromModules_Click(object sender, EventArgs e) { EccStatistic(SelectedIsle, -1, null, true); }
 
         private void RemoveECC(object sender, EventArgs e) {
             // The multi-config references are cleared only when they belong to the ECC being
