@@ -217,10 +217,10 @@ namespace A3000.Manager
                     if (treeNode[i] != null)
                     {
                         TreeNode parentTreeNode = treeNode[i].Parent;
-                        netTree.Nodes.Remove(treeNode[i]);
+                        treeNode[i].Remove();
                         // A folder left empty after the device is removed is removed with it, so
                         // no empty group folders remain.
-                        if (parentTreeNode.Nodes.Count == 0) netTree.Nodes.Remove(parentTreeNode);
+                        if (parentTreeNode.Nodes.Count == 0) parentTreeNode.Remove();
                     }
                 }
                 netTree_AfterSelect(null, new TreeViewEventArgs(netTree.SelectedNode));
@@ -398,7 +398,7 @@ namespace A3000.Manager
             TreeNode clickedIsleNode = TreeSearchIsle(isle.Name, isle.Ident, false);
             if (clickedIsleNode != null)
             {
-                netTree.Nodes.Remove(clickedIsleNode);
+                clickedIsleNode.Remove();
             }
         }
 

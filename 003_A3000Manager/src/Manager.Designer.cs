@@ -1531,13 +1531,13 @@ namespace A3000.Manager
             programToolStripMenuItem.DropDownItems.AddRange(new ToolStripItem[] { tsmiOptions, languageToolStripMenuItem, new ToolStripSeparator(),
                 tsmiMonitor, tsmiTerminal, tsmiSnrConvert, new ToolStripSeparator(), tsmiQuit });
             netMenu.DropDownItems.AddRange(new ToolStripItem[] { netLoad, netSave, tsmiAutoProject, toolStripMenuItem3, netToggleSort,
-                tsmiSortByName, tsmiAutoExpand, netAddIsle, toolStripMenuItem11, eccStartIdentification, netConfiguration, netReset,
+                tsmiSortByName, tsmiAutoExpand, netAddIsle, netConfiguration, netReset,
                 new ToolStripSeparator(), tsmiReadAllNodes, tsmiReadAllStatistic, tsmiSendID, tsmiImportID, tssFlashModules, tsmiFlashModules,
                 new ToolStripSeparator(), tsmiLoadStatistics, tsmiSaveStatistic, logConfigurationMenuItem, viewGraphicToolStripMenuItem });
             EccSetModuleOperationMode.DropDownItems.AddRange(new ToolStripItem[] { SetOpModeOn, SetOpModeOff, SetOpModeStandBy, SetOpModeCleaning });
             eccMenu.DropDownItems.AddRange(new ToolStripItem[] { renameToolStripMenuItem, eccNotes, eccConfigure, tsmiResetEccIp, tssEccWEBServer,
                 tsmiEccWEBServer, new ToolStripSeparator(), EccReadIDFromModules, EccReadStatisticsFromModules, EccResetAllIncidents,
-                EccResetAllStatistics, EccSetModuleOperationMode, new ToolStripSeparator(), eccRemove });
+                EccResetAllStatistics, EccSetModuleOperationMode, toolStripMenuItem11, eccStartIdentification, new ToolStripSeparator(), eccRemove });
             menuTD.DropDownItems.AddRange(new ToolStripItem[] { eccConfigureTD, eccStartTD, eccStopTD, tdSetLDTOrder });
             idMenu.DropDownItems.AddRange(new ToolStripItem[] { idCreate, tsmiAddNullID, idRename, idCopy, tsmiCopySetAB, idSave,
                 new ToolStripSeparator(), idRemove });
