@@ -25,11 +25,22 @@ namespace A3000.Tests
             Form.Show();
         }
 
+        // The viewer takes the pages of other views out of its TabControl, where Form.Dispose does not reach them: a page left
+        // with a window would still paint its graphic on data of a later file while the next tests pump messages.
         public void Dispose()
         {
-            Form.Close();
-            Form.Dispose();
-            Directory.Delete(Dir, true);
+            TabPage[] pages = typeof(Viewer).GetFields(Any).Where(f => f.FieldType == typeof(TabPage)).Select(f => (TabPage)f.GetValue(Form)).ToArray();
+            try
+            {
+                Form.Close();
+            }
+            finally
+            {
+                Form.Dispose();
+                foreach (TabPage page in pages)
+                    page.Dispose();
+                Directory.Delete(Dir, true);
+            }
         }
 
         private T Get<T>(string field) { return (T)typeof(Viewer).GetField(field, Any).GetValue(Form); }
