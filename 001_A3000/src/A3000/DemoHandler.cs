@@ -29,11 +29,15 @@ namespace A3000
 
         public override void Stop()
         {
-            if (BeatTimer != null)
-            {
-                BeatTimer.Dispose();
-                BeatTimer = null;
-            }
+            Timer timer = Interlocked.Exchange(ref BeatTimer, null);
+            if (timer == null)
+                return;
+            timer.Dispose();
+            // Dispose wartet einen laufenden Herzschlag nicht ab; der meldete sonst Module des verworfenen Netzes in ein
+            // danach geladenes (AddNode haengt sie an den alten Hub). Begrenzt abwarten wie EccHandler.Stop.
+            DateTime end = DateTime.Now.AddSeconds(1);
+            while (Volatile.Read(ref Beating) == 1 && DateTime.Now < end)
+                Thread.Sleep(1);
         }
 
         private void Beat(object state)
@@ -42,6 +46,8 @@ namespace A3000
                 return;
             try
             {
+                if (BeatTimer == null)      // schon gestoppt
+                    return;
                 List<Node> nodes;
                 lock (Network.Nodes)
                     nodes = new List<Node>(Network.Nodes.Values);
