@@ -324,7 +324,11 @@ namespace A3000.Manager
                 case Jobs.SendBusSensorsRw:
                     return Transfer(node, Node.TransferParts.SetBusSensorRw, config ?? node);
                 case Jobs.Rename:
-                    return Transfer(node, Node.TransferParts.NodeName, node);
+                    // geschriebenen Namen gleich im Baum zeigen (im DEMO-Modus meldet ihn auch NodeRename)
+                    if (!Transfer(node, Node.TransferParts.NodeName, node))
+                        return false;
+                    Network.Host?.NodeConfigurationChanged(node, false);
+                    return true;
                 case Jobs.GetStatistic:
                 case Jobs.MultipleReadStatistic:
                     return Transfer(node, Node.TransferParts.Statistic, null);

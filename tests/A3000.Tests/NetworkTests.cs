@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Globalization;
 using System.IO;
 using System.Threading;
 using A3000;
@@ -61,13 +62,24 @@ namespace A3000.Tests
         public void SavedProjectLoadsBackIslesFoldersModulesAndConfigurations()
         {
             Node wc = BuildProject();
+            wc.Summary.ProductionDate = new DateTime(2024, 3, 31, 14, 5, 0);
             string config = wc.GetSaveString();
             string file = Path.Combine(Dir, "p.network");
             Network.SaveNetwork(file);
 
-            Network.Initialize(new TestHost(), null, HandlerMode.DEMO);
-            Assert.Empty(Network.Nodes);
-            Network.LoadNetwork(file);
+            // saved in one language, loaded in another
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Network.Initialize(new TestHost(), null, HandlerMode.DEMO);
+                Assert.Empty(Network.Nodes);
+                Network.LoadNetwork(file);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
 
             Hub ecc = Network.GetECC("127.0.0.1:5001");
             Assert.Equal("Hall\\A", ecc.Name);
@@ -82,6 +94,7 @@ namespace A3000.Tests
             Node loaded = Network.GetNode("00A1B2");
             Assert.Equal("WC 1", loaded.Name);
             Assert.Equal(config, loaded.GetSaveString());
+            Assert.Equal(new DateTime(2024, 3, 31, 14, 5, 0), loaded.Summary.ProductionDate);
             Assert.Equal(3, loaded.Group);
             Assert.Same(ecc, loaded.ECC);
             Assert.Equal(new[] { Network.GetFolder(Network.RootFolder), Network.GetFolder("Floor 1") }, loaded.Folder);

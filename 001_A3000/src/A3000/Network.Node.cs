@@ -479,7 +479,7 @@ namespace A3000
             s = s + ";Heater|" + Tools.HexDump(ReservoirHeater.ToTelegram(), true);
             s = s + ";Master|" + Tools.HexDump(TdMaster.ToTelegram(), true);
             s = s + ";ApMaster|" + Tools.HexDump(ApMaster.ToTelegram(), true);
-            s = s + ";Summary|AmaturenID=" + Channels.ID.ToString("00000") + ",FirmwareID=" + Summary.FirmwareID + ",HardwareID=" + Summary.HardwareID + ",ProtuctionDate=" + Summary.ProductionDate.ToString() + ",Group=" + Group.ToString();
+            s = s + ";Summary|AmaturenID=" + Channels.ID.ToString("00000") + ",FirmwareID=" + Summary.FirmwareID + ",HardwareID=" + Summary.HardwareID + ",ProtuctionDate=" + Summary.ProductionDate.ToString(System.Globalization.CultureInfo.InvariantCulture) + ",Group=" + Group.ToString();
             return s;
         }
 
@@ -521,7 +521,7 @@ namespace A3000
                                         Summary.HardwareID = values[j + 1].Replace(".", string.Empty);
                                         break;
                                     case "protuctiondate":
-                                        Summary.ProductionDate = DateTime.Parse(values[j + 1]);
+                                        Summary.ProductionDate = DateTime.Parse(values[j + 1], System.Globalization.CultureInfo.InvariantCulture);
                                         break;
                                     case "group":
                                         int.TryParse(values[j + 1], out Group);

@@ -91,6 +91,7 @@ namespace A3000
         private static System.Threading.Timer CheckTimer;
         private static int Checking;
         private static Dictionary<Node, DateTime> IdentifyTimeouts = new Dictionary<Node, DateTime>();
+        private static Dictionary<string, string[]> ResetFolders = new Dictionary<string, string[]>();
 
         #endregion
 
@@ -138,12 +139,14 @@ namespace A3000
 
         public static void Reset(bool restart)
         {
-            // Module und ECCs verwerfen; sie melden sich ueber den Handler neu
+            // Module und ECCs verwerfen; sie melden sich ueber den Handler neu und kommen in ihre Ordner zurueck
             foreach (Node node in NodeArray())
+            {
+                ResetFolders[node.Serial] = node.GetFolderNames().Split(';');
                 RemoveNode(node);
-            foreach (Hub hub in AllHubs())
-                if (hub != CanHub && hub.Name != RootFolder)
-                    RemoveIsle(hub);
+            }
+            foreach (Hub hub in ECCs.ToArray())
+                RemoveIsle(hub);
             if (restart && Handler != null)
             {
                 Handler.Stop();
@@ -342,6 +345,8 @@ namespace A3000
                 }
                 return node;
             }
+            if (folders == null && ResetFolders.TryGetValue(serial, out folders))
+                ResetFolders.Remove(serial);
             if (folders != null)
                 AddFolder(Array.FindAll(folders, f => f.Length > 0));
             node = NewNode(serial, name, group, folders, ecc);
