@@ -24,7 +24,7 @@ namespace A3000.Manager
             int y = 10;
             tbMAC = new TextBox();
             DlgLayout.Row(this, ref y, "MAC (00:11:22:33:44:55)", tbMAC);
-            Button bYes = DlgLayout.Button(Texte.Yes, DialogResult.Yes), bNo = DlgLayout.Button(Texte.No, DialogResult.No);
+            Button bYes = DlgLayout.Button(Texte.Yes, DialogResult.None), bNo = DlgLayout.Button(Texte.No, DialogResult.No);
             bYes.Click += new EventHandler(bYes_Click);
             DlgLayout.Finish(this, y, "Reset ECC IP address", bYes, bNo);
             AcceptButton = bYes;
@@ -33,11 +33,10 @@ namespace A3000.Manager
 
         private void bYes_Click(object sender, EventArgs e)
         {
-            if (!ParseMac(tbMAC.Text, mac))
-            {
+            if (ParseMac(tbMAC.Text, mac))
+                DialogResult = DialogResult.Yes;
+            else
                 MessageBox.Show(this, "MAC: " + tbMAC.Text, Texte.Error, MessageBoxButtons.OK, MessageBoxIcon.Error);
-                DialogResult = DialogResult.None;
-            }
         }
 
         // sechs Hex-Bytes, getrennt durch ':' oder '-' oder ohne Trennzeichen

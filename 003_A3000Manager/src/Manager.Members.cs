@@ -42,7 +42,7 @@ namespace A3000.Manager
         /// <summary>
         /// Builds a data set from pairs of table name and column list ("Name:type", type b = bool,
         /// i = int, f = float, d = DateTime, none = string). With defaults, a new row starts with
-        /// false, 0 and "" instead of DBNull (rows added through a BindingNavigator).
+        /// false, 0, "" and now instead of DBNull (rows added through a BindingNavigator).
         /// </summary>
         private static DataSet NewDataSet(string name, bool defaults, params string[] tables)
         {
@@ -58,6 +58,14 @@ namespace A3000.Manager
                     if (defaults && type != typeof(DateTime))
                         column.DefaultValue = type == typeof(bool) ? (object)false : type == typeof(int) ? (object)0 : string.Empty;
                 }
+                if (defaults)
+                    // a date starts at the moment the row is added
+                    table.TableNewRow += (sender, e) =>
+                    {
+                        foreach (DataColumn column in e.Row.Table.Columns)
+                            if (column.DataType == typeof(DateTime))
+                                e.Row[column] = DateTime.Now;
+                    };
             }
             return set;
         }

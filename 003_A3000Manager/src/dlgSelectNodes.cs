@@ -32,9 +32,10 @@ namespace A3000.Manager
             Node[] nodes = new Node[Network.Nodes.Count];
             Network.Nodes.Values.CopyTo(nodes, 0);
             foreach (Node node in nodes)
-                table.Rows.Add(false, node.Name, node.Serial, node.ECC == null ? string.Empty : node.ECC.Name,
-                    node.Group <= 15 ? node.Group : -1, node.ConfigRead == DateTime.MinValue ? 0 : 1,
-                    node.Summary.FirmwareID, node.Channels.ID.ToString("00000"), node);
+                if (node.Serial != "FFFFFF")        // Vorlage der Mehrfachkonfiguration, kein Modul
+                    table.Rows.Add(false, node.Name, node.Serial, node.ECC == null ? string.Empty : node.ECC.Name,
+                        node.Group <= 15 ? node.Group : -1, node.ConfigRead == DateTime.MinValue ? 0 : 1,
+                        node.Summary.FirmwareID, node.Channels.ID.ToString("00000"), node);
             table.DefaultView.Sort = "Name";
             InitializeComponent();
         }

@@ -42,6 +42,12 @@ namespace A3000.Tests
                 Assert.False(((Control)Member(form, "nodePanel")).Visible);
                 Assert.EndsWith("[ DEMO ]", ((Control)Member(form, "MainFrame")).Text);
 
+                // a scheduler row added with "+" and accepted has a date that the scheduler's tick reads
+                BindingSource rows = ((BindingNavigator)Member(form, "bnScheduler")).BindingSource;
+                rows.AddNew();
+                rows.EndEdit();
+                typeof(Manager.Manager).GetMethod("timerScheduler_Tick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { null, EventArgs.Empty });
+
                 form.Close();                                   // Manager_FormClosing saves the control center and shuts the network down
                 Application.DoEvents();
                 Assert.Null(error);

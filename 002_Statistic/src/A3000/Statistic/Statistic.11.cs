@@ -64,11 +64,19 @@ namespace A3000.Statistic
 		/// </summary>
 		private void LoadFile(string fileName)
 		{
+			DataSet fileSet = new DataSet();
 			try
 			{
-				DataSet fileSet = new DataSet();
 				fileSet.ReadXml(fileName);
-
+			}
+			catch (Exception ex)
+			{
+				// a file that can't be read leaves the one shown so far as it was
+				Console.WriteLine("LoadFile-Error > " + ex.Message);
+				return;
+			}
+			try
+			{
 				this.dataGridViewData.DataMember = this.dataGridViewReport.DataMember = String.Empty;
 				this.dataSetStatistic.Tables.Clear();
 				FileInfo file = new FileInfo(fileName);
