@@ -308,8 +308,11 @@ namespace A3000
             hub = NewHub(address, address, handler);
             ECCs.Add(hub);
             if (SortByECC)
+            {
+                // der Host zeigt nur die Inseln der Sortierung (wie AddFolder und RemoveIsle)
                 Isles.Add(hub);
-            Host?.IsleAdded(hub);
+                Host?.IsleAdded(hub);
+            }
             return hub;
         }
 
@@ -693,6 +696,7 @@ namespace A3000
 
         public static void SetCleaningModeTime(Hub isle)
         {
+            (isle.Handler as EccHandler)?.SetCleaningModeTime(isle);
             Host?.Log(isle, "Cleaning Mode Time = " + isle.CleaningModeTime);
         }
 
