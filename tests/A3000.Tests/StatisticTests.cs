@@ -240,6 +240,12 @@ namespace A3000.Tests
             Assert.Equal("FoundLiveEmRows", Get<DataGridView>("dataGridViewData").DataMember);
             Assert.Equal(rows, Table("FoundLiveEmRows").Rows.Count);
             Assert.Equal(typeof(int), Table("FoundLiveEmRows").Columns["TdPhase"].DataType);
+
+            // a file that can't be read leaves the one shown as it was
+            File.WriteAllText(Path.Combine(Dir, "bad.xml"), "<LiveInfoSet><LiveInfo>");
+            Call("LoadFile", Path.Combine(Dir, "bad.xml"));
+            Assert.Equal(Viewer.DataTyp.XML, Viewer.CurrentDataTyp);
+            Assert.Equal(rows, Table("FoundLiveEmRows").Rows.Count);
         }
     }
 }
