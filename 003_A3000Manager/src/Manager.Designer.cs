@@ -1386,24 +1386,25 @@ namespace A3000.Manager
             It(chSensor1Normal.Items, "Normally open|Normally closed");
             It(chSensor1State.Items, "Edge|State");
             It(tscbDB.Items, "ECC database|Network database");
-            It(cobSchedulerInterval.Items, "Once|Daily|Weekly|Hourly");
-            It(cobSchedulerOpCondition.Items, "Set A|Set B");
-            It(cobSchedulerOpMode.Items, "On|Off|Stand-by|Cleaning");
-            It(cobLogicCtrlTargetTrigger.Items, "Trigger 1|Trigger 2|Trigger 3");
-            It(cobLogicCtrlSource.Items, "Sensor 1|Sensor 2|Sensor 3|Trigger 1|Trigger 2|Trigger 3");
-            It(cobMediaCtrlActor.Items, "Actor 1|Actor 2|Actor 3");
+            It(cobSchedulerInterval.Items, "Once|Hourly|Daily|Weekly");
+            It(cobSchedulerOpCondition.Items, "None|Set A|Set B");
+            It(cobSchedulerOpMode.Items, "None|On|Off|Stand-by|Cleaning");
+            It(cobLogicCtrlTargetTrigger.Items, "None|Trigger 1|Trigger 2|Trigger 3");
+            It(cobLogicCtrlSource.Items, "None|Sensor 1|Sensor 2|Sensor 3|Bus sensor 1|Bus sensor 2|Bus sensor 3|Bus sensor 4|Bus sensor 5|Bus sensor 6|"
+                + "Bus sensor 7|Bus sensor 8|Actor 1.1|Actor 1.2|Actor 2.1|Actor 2.2|Actor 3");
+            It(cobMediaCtrlActor.Items, "None|Actor 1|Actor 2");
             It(cobApmAktor22Mode.Items, "Normal|Inverted");
             It(cobApmAktor21Mode.Items, "Normal|Inverted");
             It(cobApmAktor12Mode.Items, "Normal|Inverted");
             It(cobApmAktor11Mode.Items, "Normal|Inverted");
-            It(cobLogicCtrlTargetActor.Items, "Actor 1|Actor 2|Actor 3");
+            It(cobLogicCtrlTargetActor.Items, "None|Actor 1.1|Actor 1.2|Actor 2.1|Actor 2.2|Actor 3");
             It(cobApmSensor3Mode.Items, "Normal|Inverted");
             It(cobApmSensor2Mode.Items, "Negative|Positive");
             It(cobApmSensor1Mode.Items, "Negative|Positive");
-            It(cbLogicCtrlAction.Items, "None|Flush request|Credit|Recharge|Counter");
-            It(cobLogicCtrlCond.Items, "Always|Counter 1|Counter 1 and 2");
-            It(cobSchedulerEccAction.Items, "None|Reset ECC|Reset folder");
-            It(cobSchedulerEmAction.Items, "None|Operation mode|Parameter set|Hygiene flush|Statistics check|Incident check");
+            It(cbLogicCtrlAction.Items, "None|Flush request|Trigger|Conditional trigger");
+            It(cobLogicCtrlCond.Items, "Always|Uses per interval|Uses per day|Runtime per interval|Runtime per day|Minimum pause");
+            It(cobSchedulerEccAction.Items, "None|Thermal disinfection local|Thermal disinfection net-wide|Thermal disinfection global");
+            It(cobSchedulerEmAction.Items, "Thermal disinfection|Operation mode|Parameter set|Hygiene flush|Cleaning check|Thermal disinfection check");
             It(cobSchedulerIntervalDay.Items, "Monday to Sunday|Monday to Saturday|Monday to Friday|Saturday and Sunday");
             It(cobTestSensor.Items, "Sensor 1|Sensor 2|Sensor 3|Sensor 4|Sensor 5|Sensor 6|Sensor 7|Sensor 8");
             It(chTriggerA3Normal.Items, "Normally open|Normally closed");
@@ -1479,9 +1480,13 @@ namespace A3000.Manager
             nodeContainer.Size = new Size(156, 100);
             ErrorFont.Font = new Font(OkFont.Font, FontStyle.Bold);
             debugSendText.Width = 200;
+            cobSchedulerEmAction.Width = cobSchedulerEccAction.Width = 210;
             tscbDB.Width = 110;
             tscbDB.DropDownStyle = tscbNodeMode.DropDownStyle = tscbNodeZone.DropDownStyle = tscbNodeGroup.DropDownStyle = tscbcbChannelTest.DropDownStyle = ComboBoxStyle.DropDownList;
             tscbMasterFlowDurationChannel.DropDownStyle = tscbMasterSensorRangeChannel.DropDownStyle = tscbMasterTempSensor.DropDownStyle = ComboBoxStyle.DropDownList;
+            tstbMasterFlowDurationSetA.TextBox.MinimumSize = tstbMasterFlowDurationSetB.TextBox.MinimumSize = tstbMasterSensorRangeSetA.TextBox.MinimumSize =
+                tstbMasterSensorRangeSetB.TextBox.MinimumSize = tstbMasterTempSensor1Limit.TextBox.MinimumSize =
+                tstbMasterTempSensor2Limit.TextBox.MinimumSize = new Size(60, 0);   // Mono sizes a box to its text, an empty one to nothing
             tsbSaveReportSettings.ToolTipText = "Save report settings";
             tsbLoadReportSettings.ToolTipText = "Load report settings";
             tsbCreateReport.Click += tsbCreateReport_Click;
@@ -1518,7 +1523,7 @@ namespace A3000.Manager
                 tbLogicCtrlTargetEmSerial, "Text", "EMSerialTarget", tbLogicCtrlTargetEmName, "Text", "EMNameTarget", cobLogicCtrlTargetTrigger,
                 "SelectedIndex", "Trigger", chbLogicCtrlTargetSensorPulse, "Checked", "Pulse", cbLogicCtrlAction, "SelectedIndex", "Action",
                 nudLogicCtrlCounter1, "Value", "Counter1", nudLogicCtrlCounter2, "Value", "Counter2", cobLogicCtrlTargetActor, "SelectedIndex",
-                "TargetActuator", chbRemainderTime, "Checked", "RemCredit");
+                "TargetActuator", chbRemainderTime, "Checked", "RemCredit", cobLogicCtrlCond, "SelectedIndex", "Mode");
             Bind(bnMedia, tbMediaCtrlEccIp, "Text", "ECCAddress", tbMediaCtrlEccName, "Text", "ECCName", tbMediaCtrlEmSerial, "Text", "EMSerial",
                 tbMediaCtrlEmName, "Text", "EMName", tbMediaCtrlEmGroup, "Text", "EMGroup", cobMediaCtrlActor, "SelectedIndex", "Actuator",
                 nudMediaCtrlActMIN, "Value", "ActMIN", nudMediaCtrlActMAX, "Value", "ActMAX", nudMediaCtrlActTime, "Value", "ActTime",
@@ -1588,8 +1593,8 @@ namespace A3000.Manager
             tabSummary.Controls.AddRange(new Control[] { panelSummary });
             tsStatistics.Items.AddRange(new ToolStripItem[] { tsbStatisticsRefresh, tsbStatisticsResetWarnings, tssStatisticsClear,
                 tsbStatisticsClear });
-            Lay(groupBoxCountRun, label28, null, stAction1, null, lstAction1Source, label29, null, stAction2, null, lstAction2Source, label178,
-                label30, null, stLiveTime1, null, comResetActor1, label174, null, stLiveTime2, null, comResetActor2, label173, null, stActor1Runtime,
+            Lay(groupBoxCountRun, label28, null, stAction1, null, lstAction1Source, null, comResetActor1, label29, null, stAction2, null,
+                lstAction2Source, null, comResetActor2, label178, label30, null, stLiveTime1, label174, null, stLiveTime2, label173, null, stActor1Runtime,
                 null, comResetActorRuntime1, label177, null, stActor2Runtime, null, comResetActorRuntime2, "Operating time [h]", stOperationTime,
                 null, bRestOperationTime);
             Lay(pStatisticsRun, Lb("Statistics logging active"));
