@@ -13,11 +13,12 @@ namespace EccSimulator
     {
         // Speicheradressen wie Node sie liest
         public const int NameAdr = 3816, GroupAdr = 2615, BasicAdr = 2544, XBasicAdr = 2616, ProgsAdr = 8, TdAdr = 2608,
-            CounterCfgAdr = 2058, StatisticAdr = 2072, FarAdr = 2816, ProductionAdr = 34693, FirmwareAdr = 64844, RamAdr = 1060;
+            CounterCfgAdr = 2058, StatisticAdr = 2072, FarAdr = 2816, ProductionAdr = 34693, FirmwareAdr = 64844, RamAdr = 1060,
+            SensorsAdr = 2416;
 
         public readonly string Serial;
         public bool Powered = true;
-        public Node.OperationMode Mode = Node.OperationMode.On;
+        public Node.OperationMode Mode = Node.OperationMode.On, PrevMode = Node.OperationMode.On;     // PrevMode: vor Identify
         public int Zone;                        // 0 = A, 1 = B
         public byte Actors;                     // Maske wie Actors: A11, A12, A21, A22, A3
         public readonly byte[] Eeprom = new byte[4096], Flash = new byte[65536];
@@ -25,7 +26,8 @@ namespace EccSimulator
         private bool Booting;
         private int WriteAdr, WriteLen;
         private List<byte> WriteData;
-        private Timer FlushEnd;
+        private Timer FlushEnd, TouchEnd;
+        private int Flashed;                    // Bytes des laufenden Flash-Vorgangs
 
         public int Group => Eeprom[GroupAdr] & 0x0F;
 
@@ -39,11 +41,15 @@ namespace EccSimulator
             Node.BasicCfg basic = new Node.BasicCfg(null) { MessagesActive = true, Hf1Active1 = true, Hf1Runtime = 30, Hf1Interval = 24, TriggerDelay = 2 };
             Node.ChannelConfig progs = new Node.ChannelConfig { ID = 100 + index };
             progs.Set[0, 0, 0].Active = true;
+            progs.Set[0, 0, 0].SensorBusActive[0] = index == 1;
             Put(Eeprom, BasicAdr, basic.ToTelegram());
             Put(Eeprom, BasicAdr - 64, new byte[64]);                       // Sensor-Konfiguration
             Put(Eeprom, XBasicAdr, new Node.XBasicCfg().ToTelegram());
             Put(Eeprom, ProgsAdr, progs.ToTelegram());
             Put(Eeprom, TdAdr, new Node.TdConfig().ToTelegram());
+            // Sensorbus (8 Teilnehmer je 8 Bytes: Typ<<4|Index, Seriennummer 24 bit, Firmware): das erste Modul hat einen IR-Sensor B00001, Firmware 1.20
+            if (index == 1)
+                Put(Eeprom, SensorsAdr, new byte[] { 0x10, 0xB0, 0x00, 0x01, 1, 20, 0, 0 });
             Eeprom[GroupAdr] = (byte)index;
             Put(Eeprom, CounterCfgAdr, new Node.CounterConfig().ToTelegram());
             Put(Eeprom, FarAdr, new Node.FarConfig().ToTelegram());
@@ -80,7 +86,7 @@ namespace EccSimulator
                 return;
             lock (this)
             {
-                Frame((byte)CanMsg.Heartbeat, 0, 0, (byte)(Booting ? 1 : 0), (byte)((int)Mode << 4 | Group), 90, (byte)(Zone == 0 ? 0x10 : 0), 0xFF);
+                Frame((byte)CanMsg.Heartbeat, 0, 0, (byte)(Booting ? 1 : 0), (byte)((int)Mode << 4 | Group), 90, (byte)((Zone == 0 ? 0x10 : 0) | Ecc.TdPhase), 0xFF);
                 Booting = false;
             }
         }
@@ -121,7 +127,11 @@ namespace EccSimulator
                         return;
                     case A3000.Command.SetDayMode: Zone = 0; break;
                     case A3000.Command.SetNightMode: Zone = 1; break;
-                    case A3000.Command.SetMode: Mode = (Node.OperationMode)(a & 0x0F); break;
+                    case A3000.Command.SetMode:
+                        if (Mode != Node.OperationMode.Identify)
+                            PrevMode = Mode;
+                        Mode = (Node.OperationMode)(a & 0x0F);
+                        break;
                     case A3000.Command.TestChannel: SetActor(a - 1, b != 0); break;       // Kanal 1..4 -> Aktor 11, 12, 21, 22
                     case A3000.Command.TestActor: SetActor(a, b != 0); break;
                     case A3000.Command.TestTrigger:
@@ -147,9 +157,17 @@ namespace EccSimulator
                     case A3000.Command.Reset:
                         Restart();
                         return;
+                    case (A3000.Command)TdCommand.Start: Ecc.Td(true); break;       // die ECC fuehrt die TD
+                    case (A3000.Command)TdCommand.Stop: Ecc.Td(false); break;
                     case A3000.Command.FlashLoad:
                     case A3000.Command.SendSensorBus:
-                        // Ack mit Unterbefehl, beim Start mit der Loader-Version; Ende mit Reset startet neu
+                        // Ack mit Unterbefehl, beim Start mit der Loader-Version; Ende mit Reset startet neu.
+                        // Sensorbus: nur fuer einen Teilnehmer dieses Moduls (Seriennummer im Start)
+                        if (t[0] == (byte)A3000.Command.SendSensorBus && a == CommHandler.FlashStart && !HasBusMember(b, t[3], t[4]))
+                            return;
+                        Flashed = a == CommHandler.FlashStart ? 0 : Flashed + (a == CommHandler.FlashData ? t.Length - 5 : 0);
+                        if (a == CommHandler.FlashEnd)
+                            Console.WriteLine(Serial + ": " + Flashed + " bytes flashed" + (t[0] == (byte)A3000.Command.SendSensorBus ? " (sensor bus)" : ""));
                         Frame((byte)CanMsg.Ack, t[0], a, 1);
                         if (t[0] == (byte)A3000.Command.FlashLoad && a == CommHandler.FlashEnd && b != 0)
                             Restart();
@@ -159,9 +177,38 @@ namespace EccSimulator
             }
         }
 
+        private bool HasBusMember(byte s1, byte s2, byte s3)
+        {
+            for (int i = SensorsAdr; i < SensorsAdr + 64; i += 8)
+                if (Eeprom[i] >> 4 != 0 && Eeprom[i + 1] == s1 && Eeprom[i + 2] == s2 && Eeprom[i + 3] == s3)
+                    return true;
+            return false;
+        }
+
+        // Beruehrung an der Armatur: Sensor ein (Identify endet, sonst laeuft der Aktor des Sensors), nach 1 s wieder aus
+        internal void Touch(int sensor)
+        {
+            if (sensor < 1 || sensor > 3 || !Powered)
+                return;
+            lock (this)
+            {
+                Console.WriteLine(Serial + ": sensor " + sensor + " touched");
+                Frame((byte)CanMsg.LiveSensorInfo, (byte)(2 * sensor - 1));
+                bool flow = Mode != Node.OperationMode.Identify;
+                if (flow)
+                    SetActor(2 * sensor - 2, true);     // Sensor 1 -> Aktor 11, 2 -> 21, 3 -> 3
+                else
+                    Mode = PrevMode;
+                TouchEnd?.Dispose();
+                TouchEnd = new Timer(s => { lock (this) { Frame((byte)CanMsg.LiveSensorInfo, (byte)(2 * sensor)); if (flow) SetActor(2 * sensor - 2, false); } }, null, 1000, Timeout.Infinite);
+            }
+        }
+
         private void Read(byte[] mem, byte[] t)
         {
             int adr = t[1] << 8 | t[2], len = t[3] << 8 | t[4];
+            if (mem == Flash)       // die Betriebszeit im RAM ist das Abbild des EEPROM-Werts, den der Manager schreibt
+                Array.Copy(Eeprom, StatisticAdr + 121, Flash, RamAdr + 5, 2);
             if (adr + len > mem.Length)
             {
                 Frame((byte)CanMsg.TransferFailed, t[6], t[7]);

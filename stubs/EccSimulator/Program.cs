@@ -1,7 +1,8 @@
 // Stand-in for the device: an Ethernet controller (ECC) with a few modules behind it, for running and testing the
 // manager without hardware. It speaks the UDP format described at the top of 001 EccHandler.cs, on 127.0.0.1 here.
 // Start: mono EccSimulator.exe <own port> <manager address> <manager port> <module serial> [<module serial> ...]
-// While it runs, a line with a module serial switches that module off/on, "ecc" the whole controller, "q" ends it.
+// While it runs, a line with a module serial switches that module off/on, "t <serial> [sensor 1..3]" touches that
+// module's fitting (sensor event; Identify ends), "ecc" switches the whole controller off/on, "q" ends it.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -32,7 +33,10 @@ namespace EccSimulator
                 while ((line = Console.ReadLine()) != null && line.Trim() != "q")
                 {
                     line = line.Trim().ToUpperInvariant();
-                    if (line == "ECC")
+                    string[] w = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+                    if (w.Length > 1 && w[0] == "T" && ecc.Modules.TryGetValue(w[1], out Module t))
+                        t.Touch(w.Length > 2 && int.TryParse(w[2], out int sensor) ? sensor : 1);
+                    else if (line == "ECC")
                         Console.WriteLine("ECC " + ((ecc.Powered = !ecc.Powered) ? "on" : "off"));
                     else if (ecc.Modules.TryGetValue(line, out Module m))
                         Console.WriteLine(m.Serial + " " + ((m.Powered = !m.Powered) ? "on" : "off"));
@@ -56,6 +60,9 @@ namespace EccSimulator
         public IPAddress ConfiguredIP;
         public bool Multicast;
         public IPAddress DestinationIP;
+        public int CleaningModeTime = 255;      // min
+        public DateTime TdStart = DateTime.MaxValue;    // laufende TD seit; MaxValue = keine
+        public int TdStep = 5000;               // Dauer einer TD-Phase (ms)
         private readonly UdpClient Socket;
         private readonly Thread Listener;
         private readonly Timer Beat;
@@ -89,6 +96,24 @@ namespace EccSimulator
             Beat.Dispose();
             Listener.Join(1000);
             Socket.Close();
+        }
+
+        // TD-Phase 1..7 (7 = abgeschlossen), danach 0 = keine TD
+        public int TdPhase
+        {
+            get
+            {
+                double ms = (DateTime.Now - TdStart).TotalMilliseconds;
+                return ms < 0 || ms >= 7 * TdStep ? 0 : 1 + (int)(ms / TdStep);
+            }
+        }
+
+        internal void Td(bool start)
+        {
+            if (start == (TdPhase > 0))
+                return;
+            TdStart = start ? DateTime.Now : DateTime.MaxValue;
+            Console.WriteLine("TD " + (start ? "started" : "stopped"));
         }
 
         internal void Send(byte[] d)
@@ -130,9 +155,16 @@ namespace EccSimulator
                                 m.Command(t);
                             }
                             break;
-                        // Spannung 24 V, keine USV, Netz ein, Eingaenge aus (low-aktiv), SD-Karte, kein Fehler, TD nicht aktiv
-                        case CommHandler.EccState: Send(new byte[] { CommHandler.EccState, 0, 0, 0, 0x02, 0xE8, 0x10, 0, 0xF0, 0, 0, 0, 0, 2 }); break;
+                        // Spannung 24 V, keine USV, Netz ein, Eingaenge aus (low-aktiv), SD-Karte, kein Fehler, TD-Phase, TD aktiv/nicht aktiv
+                        case CommHandler.EccState:
+                            int td = TdPhase;
+                            Send(new byte[] { CommHandler.EccState, 0, 0, 0, 0x02, 0xE8, 0x10, 0, 0xF0, 0, 0, 0, (byte)td, (byte)(td > 0 ? 1 : 2) });
+                            break;
                         case EccHandler.EccInfo: Send(Info()); break;
+                        case EccHandler.EccCleaning:
+                            if (d.Length > 4)
+                                Console.WriteLine("cleaning mode time " + (CleaningModeTime = d[4]) + " min");
+                            break;
                         case EccHandler.EccConfig:
                             if (d.Length < 21 || !d.Skip(4).Take(6).SequenceEqual(MAC))
                                 break;
@@ -155,6 +187,7 @@ namespace EccSimulator
             d.AddRange(DestinationIP.GetAddressBytes());
             d.AddRange(new byte[] { (byte)(Manager.Port >> 8), (byte)Manager.Port });
             d.AddRange(Encoding.ASCII.GetBytes(Serial.PadRight(8, '\0').Substring(0, 8)));
+            d.Add((byte)CleaningModeTime);
             d.AddRange(Encoding.ASCII.GetBytes("1.0.50"));
             return d.ToArray();
         }

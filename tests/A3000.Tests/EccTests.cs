@@ -125,6 +125,30 @@ namespace A3000.Tests
         }
 
         [Fact]
+        public void CleaningModeTimeReachesTheControllerAndComesBackInItsInfo()
+        {
+            Ecc.SetCleaningModeTime(30);
+            Assert.True(WaitFor(() => Sim.CleaningModeTime == 30));
+            // as after a restart of the manager: the info is asked anew
+            Ecc.CleaningModeTime = 255;
+            Ecc.MAC = null;
+            Assert.True(WaitFor(() => Ecc.MAC != null && Ecc.CleaningModeTime == 30));
+        }
+
+        [Fact]
+        public void ResetKeepsFoldersAndTheModulesReturnToThem()
+        {
+            Network.AddFolder(new[] { "Floor 1" });
+            Hub floor = Network.GetFolder("Floor 1");
+            Network.CopyNode(Node1, floor);
+            Network.Reset(true);
+            Assert.Same(floor, Network.GetFolder("Floor 1"));
+            // the controller and its modules announce themselves again; the module is back in its folder
+            Assert.True(WaitFor(() => Network.GetNode("00E001") is Node back && back != Node1 && back.HasParentFolder(floor)));
+            Assert.NotSame(Ecc, Network.GetNode("00E001").ECC);
+        }
+
+        [Fact]
         public void ModulesAndControllerGoLostAndComeBack()
         {
             Sim.Modules["00E001"].Powered = false;

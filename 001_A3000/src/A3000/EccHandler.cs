@@ -17,14 +17,17 @@ namespace A3000
     ///                     error 16 BE, TD phase, TD status] (14 bytes, Hub.LiveState).
     ///   kind 0x02 event:  [2,0,0,0, event 16 BE] from the ECC (Hub.LiveEvent).
     ///   kind 0x03 info:   request [3,0,0,0] (sent while Hub.MAC is unknown); reply [3,0,0,0, MAC 6, HWIdentNr 16 BE,
-    ///                     FirmwareID 16 BE, destination IP 4, destination port 16 BE, serial 8 ASCII (0-padded), firmware ASCII].
+    ///                     FirmwareID 16 BE, destination IP 4, destination port 16 BE, serial 8 ASCII (0-padded),
+    ///                     cleaning mode time (min), firmware ASCII].
     ///   kind 0x04 config: [4,0,0,0, MAC 6, new IP 4, 1 = multicast / 0 = direct to the sender, manager port 16 BE,
     ///                     multicast group 4]; the ECC with that MAC takes it (ConfigureEcc).
+    ///   kind 0x05 cleaning: [5,0,0,0, cleaning mode time (min)] to the ECC (SetCleaningModeTime); it keeps the value
+    ///                     and reports it in its info reply (Hub.CleaningModeTime).
     /// Each ECC answers only what it can: a node datagram for an unknown serial is dropped.
     /// </summary>
     public class EccHandler : CommHandler
     {
-        public const byte NodeFrame = 0x00, EccInfo = 0x03, EccConfig = 0x04;
+        public const byte NodeFrame = 0x00, EccInfo = 0x03, EccConfig = 0x04, EccCleaning = 0x05;
 
         private int Port;
         private string MulticastIp;
@@ -109,6 +112,11 @@ namespace A3000
             byte[] telegram = ConfigTelegram(hub.MAC, ip, multicast);
             if (telegram != null)
                 SendTo(hub.IP, telegram);
+        }
+
+        public void SetCleaningModeTime(Hub hub)
+        {
+            SendTo(hub.IP, new byte[] { EccCleaning, 0, 0, 0, (byte)hub.CleaningModeTime });
         }
 
         private byte[] ConfigTelegram(byte[] mac, string ip, bool multicast)
@@ -202,7 +210,7 @@ namespace A3000
                     Receive(ecc, (d[1] << 16 | d[2] << 8 | d[3]).ToString("X6"), frame);
                     break;
                 case EccInfo:
-                    if (d.Length < 28)
+                    if (d.Length < 29)
                         return;
                     byte[] mac = new byte[6];
                     Array.Copy(d, 4, mac, 0, 6);
@@ -213,7 +221,8 @@ namespace A3000
                     ecc.DestinationIP = new IPAddress(ip);
                     ecc.DestinationPort = d[18] << 8 | d[19];
                     ecc.Serial = Encoding.ASCII.GetString(d, 20, 8).TrimEnd('\0');
-                    ecc.Firmware = Encoding.ASCII.GetString(d, 28, d.Length - 28);
+                    ecc.CleaningModeTime = d[28];
+                    ecc.Firmware = Encoding.ASCII.GetString(d, 29, d.Length - 29);
                     ecc.MAC = mac;
                     ReceiveEcc(ecc, d);
                     break;
