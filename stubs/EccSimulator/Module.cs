@@ -120,6 +120,7 @@ namespace EccSimulator
                         if (WriteData != null)
                         {
                             Array.Copy(WriteData.ToArray(), 0, Eeprom, WriteAdr, Math.Min(WriteLen, WriteData.Count));
+                            Array.Copy(Eeprom, StatisticAdr + 121, Flash, RamAdr + 5, 2);     // die Betriebszeit im RAM folgt dem EEPROM-Wert
                             Console.WriteLine(Serial + ": " + WriteLen + " bytes written at " + WriteAdr);
                             WriteData = null;
                         }
@@ -207,8 +208,6 @@ namespace EccSimulator
         private void Read(byte[] mem, byte[] t)
         {
             int adr = t[1] << 8 | t[2], len = t[3] << 8 | t[4];
-            if (mem == Flash)       // die Betriebszeit im RAM ist das Abbild des EEPROM-Werts, den der Manager schreibt
-                Array.Copy(Eeprom, StatisticAdr + 121, Flash, RamAdr + 5, 2);
             if (adr + len > mem.Length)
             {
                 Frame((byte)CanMsg.TransferFailed, t[6], t[7]);
