@@ -2089,7 +2089,7 @@ namespace A3000
 
             if (update)
                 this.Invalidate();
-            if ((Logic.Action == 1) && (Logic.Target.Logic.FlushRequest))
+            if ((Logic.Action == 1) && (Logic.Target != null) && (Logic.Target.Logic.FlushRequest))
             {
                 Network.Host.NodeWarnigsChanged(Logic.Target);
                 Logic.Target.Invalidate();
@@ -2121,7 +2121,7 @@ namespace A3000
                     Network.Host.NodeSensor(this);
             }
             this.Invalidate();
-            if ((Logic.Action == 1) && (Logic.Target.Logic.FlushRequest))
+            if ((Logic.Action == 1) && (Logic.Target != null) && (Logic.Target.Logic.FlushRequest))
             {
                 Network.Host.NodeWarnigsChanged(Logic.Target);
                 Logic.Target.Invalidate();
