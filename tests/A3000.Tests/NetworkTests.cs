@@ -134,7 +134,6 @@ namespace A3000.Tests
             Network.Configuration.EccPort = 4321;
             Network.Configuration.Language = "de-de";
             Network.Configuration.TDInterval = 33;
-            Network.Configuration.AutoProject = true;
             Network.Configuration.ExNwBgImagePath = "c:\\x y.png";
             Network.Shutdown();
 
@@ -143,7 +142,6 @@ namespace A3000.Tests
             Assert.True(Network.ConfigFile.Read(ini));
             // as Manager.2.cs reads them
             Assert.Equal(33, Network.ConfigFile.GetInt("StatisticLog", "TDInterval", 20));
-            Assert.True(Network.ConfigFile.GetBool("Options", "AutoProject", false));
             Assert.Equal("c:\\x y.png", Network.ConfigFile.GetString("Background", "ExNwBgImagePath", ""));
             Network.Configuration.AutoProject = true;
             Network.Initialize(new TestHost(), project, HandlerMode.DEMO);

@@ -248,6 +248,8 @@ namespace A3000
             for (int i = 0; i < OptionSections.GetLength(0); i++)
                 foreach (string key in OptionSections[i, 1].Split(' '))
                 {
+                    if (key == "AutoProject" && HandlerMode == HandlerMode.DEMO)
+                        continue;   // der Manager liest AutoProject im DEMO-Modus nicht
                     object value = typeof(Options).GetField(key).GetValue(Configuration);
                     if (value is bool b)
                         ConfigFile.Set(OptionSections[i, 0], key, b);
