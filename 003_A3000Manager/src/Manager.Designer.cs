@@ -2611,6 +2611,7 @@ namespace A3000.Manager
             BindingSource source = new BindingSource(ControlCenterSet, table);
             bn.BindingSource = source;
             bn.AddNewItem = addNew;
+            addNew.Click += (s, e) => source.Position = source.Count - 1;   // Mono's AddNew leaves the position where it was
             bn.DeleteItem = delete;
             grid.DataSource = source;
             grid.ReadOnly = true;
@@ -2627,7 +2628,7 @@ namespace A3000.Manager
                 string property = (string)b[i + 1];
                 object empty = property == "Checked" ? (object)false : property == "Text" ? (object)string.Empty
                              : c is DateTimePicker ? (object)DateTime.Now : property == "Value" ? (object)0m : (object)0;
-                c.DataBindings.Add(new Binding(property, bn.BindingSource, (string)b[i + 2], true, DataSourceUpdateMode.OnValidation, empty));
+                c.DataBindings.Add(new Binding(property, bn.BindingSource, (string)b[i + 2], true, DataSourceUpdateMode.OnPropertyChanged, empty));
             }
         }
     }

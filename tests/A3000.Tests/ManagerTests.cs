@@ -24,7 +24,7 @@ namespace A3000.Tests
             string config = (string)Member(null, "AppConfigFile"), control = (string)Member(null, "ControlCenterFile");
             Directory.CreateDirectory(Manager.Manager.AppDataDirectory);
             string saved = File.Exists(config) ? File.ReadAllText(config) : null;
-            File.WriteAllText(config, "[Options]\r\nIntMode=1\r\n");
+            File.WriteAllText(config, "[Options]\r\nIntMode=1\r\nAutoProject=1\r\n");
             File.Delete(control);
             Exception error = null;
             ThreadExceptionEventHandler onError = (s, e) => error = error ?? e.Exception;
@@ -42,10 +42,21 @@ namespace A3000.Tests
                 Assert.False(((Control)Member(form, "nodePanel")).Visible);
                 Assert.EndsWith("[ DEMO ]", ((Control)Member(form, "MainFrame")).Text);
 
-                // a scheduler row added with "+" and accepted has a date that the scheduler's tick reads
+                // rows added with "+" become current, take what the detail controls are given, and the accepted
+                // rows have a date that the scheduler's tick reads
                 BindingSource rows = ((BindingNavigator)Member(form, "bnScheduler")).BindingSource;
-                rows.AddNew();
-                rows.EndEdit();
+                ((NavigationBar)Member(form, "Navigator")).SelectedPane = (NavigationPane)Member(form, "PaneControlCenter");
+                Application.DoEvents();
+                for (int i = 1; i <= 2; i++)
+                {
+                    ((ToolStripItem)Member(form, "bnSchedulerAddNewItem")).PerformClick();
+                    Assert.Equal(rows.Count - 1, rows.Position);
+                    ((TextBox)Member(form, "tbSchedulerEmSerial")).Text = "00A00" + i;
+                    ((ComboBox)Member(form, "cobSchedulerEmAction")).SelectedIndex = i;
+                    typeof(Manager.Manager).GetMethod("bntsbSchedulerAccept_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { null, EventArgs.Empty });
+                }
+                System.Data.DataTable table = ((System.Data.DataSet)Member(form, "ControlCenterSet")).Tables["Scheduler"];
+                Assert.Equal(new object[] { "00A001", 1, "00A002", 2 }, new[] { table.Rows[0]["EMSerial"], table.Rows[0]["EMAction"], table.Rows[1]["EMSerial"], table.Rows[1]["EMAction"] });
                 typeof(Manager.Manager).GetMethod("timerScheduler_Tick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { null, EventArgs.Empty });
 
                 form.Close();                                   // Manager_FormClosing saves the control center and shuts the network down
@@ -53,6 +64,9 @@ namespace A3000.Tests
                 Assert.Null(error);
                 Assert.True(form.IsDisposed);
                 Assert.True(File.Exists(control));
+                RENLABEX.IniFile written = new RENLABEX.IniFile();
+                written.Read(config);
+                Assert.True(written.GetBool("Options", "AutoProject", false));  // DEMO neither reads nor writes it
             }
             finally
             {
