@@ -2,6 +2,7 @@
 // lays them out, wires the event handlers) and the small layout helpers it uses.
 using System;
 using System.ComponentModel;
+using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 using TD.Eyefinder;
@@ -2611,7 +2612,11 @@ namespace A3000.Manager
             BindingSource source = new BindingSource(ControlCenterSet, table);
             bn.BindingSource = source;
             bn.AddNewItem = addNew;
-            addNew.Click += (s, e) => source.Position = source.Count - 1;   // Mono's AddNew leaves the position where it was
+            source.ListChanged += (s, e) =>     // Mono's AddNew leaves the position where it was
+            {
+                if (e.ListChangedType == ListChangedType.ItemAdded && ((DataRowView)source[e.NewIndex]).IsNew)
+                    source.Position = e.NewIndex;
+            };
             bn.DeleteItem = delete;
             grid.DataSource = source;
             grid.ReadOnly = true;

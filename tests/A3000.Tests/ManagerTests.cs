@@ -47,6 +47,9 @@ namespace A3000.Tests
                 BindingSource rows = ((BindingNavigator)Member(form, "bnScheduler")).BindingSource;
                 ((NavigationBar)Member(form, "Navigator")).SelectedPane = (NavigationPane)Member(form, "PaneControlCenter");
                 Application.DoEvents();
+                MethodInfo startStop = typeof(Manager.Manager).GetMethod("bntsbSchedulerStart_Click", BindingFlags.Instance | BindingFlags.NonPublic);
+                startStop.Invoke(form, new object[] { null, EventArgs.Empty });      // start and stop hand the "+" button to the navigator again
+                startStop.Invoke(form, new object[] { null, EventArgs.Empty });
                 for (int i = 1; i <= 2; i++)
                 {
                     ((ToolStripItem)Member(form, "bnSchedulerAddNewItem")).PerformClick();
