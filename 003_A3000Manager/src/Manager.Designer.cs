@@ -4,6 +4,7 @@ using System;
 using System.ComponentModel;
 using System.Data;
 using System.Drawing;
+using System.Globalization;
 using System.Windows.Forms;
 using TD.Eyefinder;
 using A3000.Manager.Properties;
@@ -1482,6 +1483,9 @@ namespace A3000.Manager
             ErrorFont.Font = new Font(OkFont.Font, FontStyle.Bold);
             debugSendText.Width = 200;
             cobSchedulerEmAction.Width = cobSchedulerEccAction.Width = 210;
+            dtpSchedulerDate.Format = DateTimePickerFormat.Custom;   // a row runs within the minute of its date, so the time is set too
+            dtpSchedulerDate.CustomFormat = CultureInfo.CurrentCulture.DateTimeFormat.ShortDatePattern + " " + CultureInfo.CurrentCulture.DateTimeFormat.ShortTimePattern;
+            dtpSchedulerDate.Width = 170;
             tscbDB.Width = 110;
             tscbDB.DropDownStyle = tscbNodeMode.DropDownStyle = tscbNodeZone.DropDownStyle = tscbNodeGroup.DropDownStyle = tscbcbChannelTest.DropDownStyle = ComboBoxStyle.DropDownList;
             tscbMasterFlowDurationChannel.DropDownStyle = tscbMasterSensorRangeChannel.DropDownStyle = tscbMasterTempSensor.DropDownStyle = ComboBoxStyle.DropDownList;
