@@ -1059,6 +1059,11 @@ namespace A3000
                 TransferProgress = -1;
                 TransferBuffer.Clear();
             }
+            catch (Exception ex)
+            {
+                Console.WriteLine("Transfer error: " + ex.Message);
+                TransferSt |= TransferStatus.Error;
+            }
             finally
             {
                 TransferProgress = -1;
@@ -1210,7 +1215,8 @@ namespace A3000
                         break;
                     case TransferParts.SensorCfg: Basic.sensors = Data; break;
                     case TransferParts.FirmwareVersion:
-                        Summary.FirmwareID = System.Text.Encoding.Default.GetString(Data).Trim('\0').Insert(2, ".").Insert(1, ".");
+                        string fw = System.Text.Encoding.Default.GetString(Data).Trim('\0');
+                        Summary.FirmwareID = fw.Length >= 2 ? fw.Insert(2, ".").Insert(1, ".") : fw;
                         try
                         {
                             if (Summary.FirmwareID != String.Empty)
@@ -1318,7 +1324,7 @@ namespace A3000
                         if (Data.Length != 4) { throw new ArgumentException("FAR Config wrong length"); }
                         return Data;
                     case TransferParts.OperTime:
-                        Int32 OperTime = this.Statistic.OperationTime;
+                        Int32 OperTime = this.Statistic.OperationTime / 2;
                         Data = new byte[2] { (byte)(OperTime & 0xFF), (byte)((OperTime >> 8) & 0xFF) };
                         return Data;
                     default: return null;
@@ -2116,9 +2122,9 @@ namespace A3000
                     if (((info >> 1) + 3) == (Logic.Source - 1))
                         if (Logic.Action > 0)
                             Logic.DoAction(Live.SensorBus[info >> 1]);
+                    if (Live.SensorBus[info >> 1])
+                        Network.Host.NodeSensor(this);
                 }
-                if (Live.SensorBus[info >> 1])
-                    Network.Host.NodeSensor(this);
             }
             this.Invalidate();
             if ((Logic.Action == 1) && (Logic.Target != null) && (Logic.Target.Logic.FlushRequest))
@@ -4066,14 +4072,14 @@ namespace A3000
                     if (RunTime > 0)
                     {
                         if (ActorOn) CheckRunTime = DateTime.Now;
-                        else Runtime += (DateTime.Now - CheckRunTime).Seconds;
+                        else Runtime += (int)(DateTime.Now - CheckRunTime).TotalSeconds;
                     }
                 }
                 else if (RunTime > 0)
                 {
                     if (ActorOn)
                     {
-                        if (Runtime + (DateTime.Now - CheckRunTime).Seconds > RunMAX)
+                        if (Runtime + (int)(DateTime.Now - CheckRunTime).TotalSeconds > RunMAX)
                         {
                             owner.LiveWarning((byte)131);
                             CheckRunTime = DateTime.Now;
