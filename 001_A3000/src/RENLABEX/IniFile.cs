@@ -117,7 +117,7 @@ namespace RENLABEX
                 }
 
                 //Add the section, key, and value to the entry list
-                Entries.Add(sec.ToUpper() + ":" + key.ToUpper(), new Entry(sec, key, val));
+                Entries[sec.ToUpper() + ":" + key.ToUpper()] = new Entry(sec, key, val);
                 Console.WriteLine(sec + ":" + key + "=" + val);
               }
             }
@@ -222,7 +222,8 @@ namespace RENLABEX
       {
         if (Entries.Contains(k))
         {
-          ret = ((Entry)Entries[k]).Value.ToString();
+          object v = ((Entry)Entries[k]).Value;
+          ret = v != null ? v.ToString() : def;
         }
         else
         {
