@@ -674,11 +674,10 @@ namespace A3000.Statistic
             }
             
             // no TD or Reset has occured, add last Row
-            if (!rowAdded)
+            if (!rowAdded && table.Rows.Count > 0)
             {
                 // Walks back from the last row past rows with an empty EM_SERIAL. If every row is
-                // empty, row 0 is imported anyway. The table must contain at least one row,
-                // because otherwise the first index is -1.
+                // empty, row 0 is imported anyway. A table without rows adds nothing.
                 int rCnt = table.Rows.Count - 1;
                 DataRow dr = table.Rows[rCnt--];
                 while (rCnt >= 0 && dr["EM_SERIAL"].ToString() == string.Empty)
