@@ -185,7 +185,15 @@ public partial class Statistic : Form
       // chosen path.
       if (saveFileDialog1.FileName.ToLower().EndsWith(".txt"))
       {
-        WriteReportEcc2ToText(reportresult, saveFileDialog1.FileName, content);
+        try
+        {
+          WriteReportEcc2ToText(reportresult, saveFileDialog1.FileName, content);
+        }
+        catch (Exception Ex)
+        {
+          MessageBox.Show(Ex.Message);
+          return;
+        }
       }
 
       FileInfo F = new FileInfo(saveFileDialog1.FileName);
@@ -373,6 +381,7 @@ public partial class Statistic : Form
         catch (Exception Ex)
         {
           Console.WriteLine("DoReport-Error > " + Ex.Message);
+          throw;
         }
       }
     }
