@@ -272,8 +272,9 @@ namespace A3000.Statistic
                 Ecc1MouseMinute = firstEmIndex + mouseOffset;
 
 
-                // Only minutes 0 to 119 read a row. Outside that range the label is hidden.
-                if ((Ecc1MouseMinute >= firstEmIndex) && (Ecc1MouseMinute < lastEmIndex))
+                // Only minutes 0 to 119 that the table holds read a row. Otherwise the label is
+                // hidden.
+                if ((Ecc1MouseMinute >= firstEmIndex) && (Ecc1MouseMinute < lastEmIndex) && (Ecc1MouseMinute < emTable.Rows.Count))
                 {
                     // The minute is used directly as a row index, so row n is taken to be minute
                     // n.
@@ -282,9 +283,9 @@ namespace A3000.Statistic
                     string temperature2 = ((float)drEmRow["Temperature2"] > -25) ? ((float)drEmRow["Temperature2"]).ToString("00.0") : "...";
                     string temperatureTd;
                     // The TD value for a minute is read from row minute × 6, the inverse of the Nr
-                    // / 6 spread used in the chart. That row exists only while the index stays
-                    // below 120; minutes 20 and above show "...".
-                    if (Ecc1MouseMinute*6 < 120)
+                    // / 6 spread used in the chart. Only an index below 120 and the row count is
+                    // read; minutes 20 and above show "...".
+                    if ((Ecc1MouseMinute*6 < 120) && (Ecc1MouseMinute*6 < emTable.Rows.Count))
                     {
                         System.Data.DataRow drTdRow = emTable.Rows[Ecc1MouseMinute*6];
                         temperatureTd = ((float)drTdRow["TemperatureTD"] > -25) ? ((float)drTdRow["TemperatureTD"]).ToString("00.0") : "...";
@@ -462,6 +463,7 @@ namespace A3000.Statistic
 		/// </summary>
 		private void bEcc2_first_Click(object sender, System.EventArgs e)
 		{
+			if (dataSetStatistic.Tables["FoundEcc2EmRows"].Rows.Count == 0) return;
 			System.Data.DataRow firstRow= dataSetStatistic.Tables["FoundEcc2EmRows"].Rows[0];
 
 			if(dtpEcc2Date.Value != (DateTime)firstRow["DATETIME"])
@@ -472,6 +474,7 @@ namespace A3000.Statistic
 
 		private void bEcc2_prev_Click(object sender, System.EventArgs e)
 		{
+			if (dataSetStatistic.Tables["FoundEcc2EmRows"].Rows.Count == 0) return;
 			System.Data.DataRow firstRow= dataSetStatistic.Tables["FoundEcc2EmRows"].Rows[0];
 			
 			// Paging stops once the picker is not later than the first row. A single step can
@@ -489,6 +492,7 @@ namespace A3000.Statistic
 
 		private void bEcc2_next_Click(object sender, System.EventArgs e)
 		{
+			if (dataSetStatistic.Tables["FoundEcc2EmRows"].Rows.Count == 0) return;
 			System.Data.DataRow lastRow= dataSetStatistic.Tables["FoundEcc2EmRows"].Rows[dataSetStatistic.Tables["FoundEcc2EmRows"].Rows.Count-1];
 
 			// Paging stops once the picker is not earlier than the last row.
@@ -508,6 +512,7 @@ namespace A3000.Statistic
 		/// </summary>
 		private void bEcc2_last_Click(object sender, System.EventArgs e)
 		{
+			if (dataSetStatistic.Tables["FoundEcc2EmRows"].Rows.Count == 0) return;
 			System.Data.DataRow lastRow= dataSetStatistic.Tables["FoundEcc2EmRows"].Rows[dataSetStatistic.Tables["FoundEcc2EmRows"].Rows.Count-1];
 			
 			if(dtpEcc2Date.Value != (DateTime)lastRow["DATETIME"])
@@ -547,24 +552,24 @@ namespace A3000.Statistic
                 switch (this.cbEcc2Period.SelectedIndex)
                 {
                     case 0:
-                        periodDate1 = dtpEcc2Date.Value;
-                        periodDate2 = dtpEcc2Date.Value.AddDays(+1);
+                        periodDate1 = dtpEcc2Date.Value.Date;
+                        periodDate2 = dtpEcc2Date.Value.Date.AddDays(+1);
                         break;
                     // A week runs from Monday to the next Monday. For example, on a Wednesday
                     // (DayOfWeek = 3) the period goes back 2 days and forward 5.
                     case 1:
-                        periodDate1 = dtpEcc2Date.Value.AddDays(1 - (int)dtpEcc2Date.Value.DayOfWeek);
-                        periodDate2 = dtpEcc2Date.Value.AddDays(8 - (int)dtpEcc2Date.Value.DayOfWeek);
+                        periodDate1 = dtpEcc2Date.Value.Date.AddDays(-(((int)dtpEcc2Date.Value.DayOfWeek + 6) % 7));
+                        periodDate2 = periodDate1.AddDays(7);
                         break;
                     // A month runs from the 1st to the 1st of the next month. For example, on the
                     // 15th of a 30-day month the period goes back 14 days and forward 16.
                     case 2:
-                        periodDate1 = dtpEcc2Date.Value.AddDays(1 - dtpEcc2Date.Value.Day);
-                        periodDate2 = dtpEcc2Date.Value.AddDays((DateTime.DaysInMonth(dtpEcc2Date.Value.Year, dtpEcc2Date.Value.Month) - dtpEcc2Date.Value.Day + 1));
+                        periodDate1 = dtpEcc2Date.Value.Date.AddDays(1 - dtpEcc2Date.Value.Day);
+                        periodDate2 = dtpEcc2Date.Value.Date.AddDays((DateTime.DaysInMonth(dtpEcc2Date.Value.Year, dtpEcc2Date.Value.Month) - dtpEcc2Date.Value.Day + 1));
                         break;
                     default:
-                        periodDate1 = dtpEcc2Date.Value;
-                        periodDate2 = dtpEcc2Date.Value.AddDays(+1);
+                        periodDate1 = dtpEcc2Date.Value.Date;
+                        periodDate2 = dtpEcc2Date.Value.Date.AddDays(+1);
                         break;
                 }
 
