@@ -120,12 +120,12 @@ namespace A3000.Statistic
                 DataRow drFirst = dtEM.Rows[0];
                 DataRow drLast = dtEM.Rows[dtEM.Rows.Count - 1];
                 // All x positions are minutes since midnight of this start day. A week starts on
-                // the day found by adding Monday (1) minus the day's DayOfWeek, where Sunday is 0.
+                // the Monday on or before the day, so a Sunday goes back six days.
                 // A month starts on day 1. The hover handler uses the same shifts, so mouse dates
                 // line up with the drawing.
                 DateTime DateTimeToUse = new DateTime(((DateTime)drFirst["DATETIME"]).Year, ((DateTime)drFirst["DATETIME"]).Month, ((DateTime)drFirst["DATETIME"]).Day);
                 if (period == 1)
-                    DateTimeToUse = DateTimeToUse.AddDays((int)DayOfWeek.Monday - (int)DateTimeToUse.DayOfWeek);
+                    DateTimeToUse = DateTimeToUse.AddDays(-(((int)DateTimeToUse.DayOfWeek + 6) % 7));
                 if (period == 2)
                     DateTimeToUse = DateTimeToUse.AddDays(1 - DateTimeToUse.Day);
                 BoxX_1 = MarginsX + xWidth - xOffset - BoxOffsetX;
@@ -466,19 +466,19 @@ namespace A3000.Statistic
             switch (cbEcc2Period.SelectedIndex)
             {
                 case 0:
-                    startDateTime = dtpEcc2Date.Value;
+                    startDateTime = dtpEcc2Date.Value.Date;
                     endDateTime = startDateTime.AddDays(1);
                     PointPerMinute = (float)drawHeight / (24.0f * 60.0f);
                     break;
                 case 1:
                     DateTime TempDateTime_1 = dtpEcc2Date.Value;
-                    startDateTime = TempDateTime_1.AddDays((int)DayOfWeek.Monday - (int)dtpEcc2Date.Value.DayOfWeek);
+                    startDateTime = TempDateTime_1.Date.AddDays(-(((int)dtpEcc2Date.Value.DayOfWeek + 6) % 7));
                     endDateTime = startDateTime.AddDays(7);
                     PointPerMinute = (float)drawHeight / (7.0f * 24.0f * 60.0f);
                     break;
                 case 2:
                     DateTime TempDateTime_2 = dtpEcc2Date.Value;
-                    startDateTime = TempDateTime_2.AddDays((1 - (dtpEcc2Date.Value.Day)));
+                    startDateTime = TempDateTime_2.Date.AddDays((1 - (dtpEcc2Date.Value.Day)));
                     endDateTime = startDateTime.AddDays(DateTime.DaysInMonth(dtpEcc2Date.Value.Year, dtpEcc2Date.Value.Month));
                     // This always divides by 31 days to match the 31 columns drawn. In shorter
                     // months, the tail of the axis lies past endDateTime and hides the readout.
@@ -486,7 +486,7 @@ namespace A3000.Statistic
                     break;
 
                 default:           //day
-                    startDateTime = dtpEcc2Date.Value;
+                    startDateTime = dtpEcc2Date.Value.Date;
                     endDateTime = startDateTime.AddDays(1);
                     PointPerMinute = (float)drawHeight / (24.0f * 60.0f);
                     break;
