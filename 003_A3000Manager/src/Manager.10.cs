@@ -679,8 +679,8 @@ namespace A3000.Manager
 					return;
 				}
 				TreeNode targetNode = ((TreeView)sender).GetNodeAt(targetPoint);
-				// Nothing is dropped on the root.
-				if (targetNode.Parent == null) // can't move to network
+				// Nothing is dropped on the root or on empty space.
+				if (targetNode == null || targetNode.Parent == null) // can't move to network
 				{
 					return;
 				}
