@@ -210,11 +210,11 @@ namespace A3000.Manager
                     break;
 
                 case 'G':
-                    // Takes the last character of the group label as the group number. If that
-                    // character is not a digit, the group counts as the special range and gets the
+                    // Takes the last two characters of the group label as the group number. If
+                    // they are not a number, the group counts as the special range and gets the
                     // string range '10' to '15'.
                     string GroupLetter =
-                        DBTree.SelectedNode.Text.Substring(DBTree.SelectedNode.Text.Length - 1, 1);
+                        DBTree.SelectedNode.Text.Substring(DBTree.SelectedNode.Text.Length - 2, 2).Trim();
                     try {
                         Convert.ToByte(GroupLetter);
                     }
