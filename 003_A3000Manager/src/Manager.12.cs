@@ -166,7 +166,7 @@ namespace A3000.Manager
 
             foreach (Node node in Network.Nodes.Values)
             {
-                checkStatistic = node.Group != 12;
+                checkStatistic = checkStatistic || node.Group != 12;
                 if (node.Alive)
                 {
                     // Only groups below 10 and groups 13 and 14 are polled for statistics. A node
