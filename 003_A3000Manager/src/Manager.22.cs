@@ -40,8 +40,8 @@ namespace A3000.Manager
 		public static class LogEvent
 		{
 			/// <summary>
-			/// Fires first after one minute, then every minute on a thread-pool thread, so Write
-			/// can run at the same time as Add, Start or Stop on another thread.
+			/// Fires first after one minute, then every minute on a thread-pool thread. Write,
+			/// Add, Start and Stop lock the buffer, so they never run on it at the same time.
 			/// </summary>
 			private static System.Threading.Timer LogTimer = new System.Threading.Timer (new TimerCallback (Write), null, 60000, 60000);
 
@@ -50,6 +50,8 @@ namespace A3000.Manager
 
 			public static void Start()
 			{
+				lock (logcache)
+				{
 				if (!logging)
 				{
 					// A restart clears whatever an earlier session left buffered, so lines added
@@ -58,11 +60,13 @@ namespace A3000.Manager
 					logcache.Append (System.DateTime.Now.ToString () + "\t" + CurrentVersion + "\t" + CurrentSoftware + "\t" + "MNr" + "\t" + "Info" + "\t" + "Start logging" + "\r\n");
 				}
 				logging = true;
+				}
 
 			}	// Start
 
 			public static void Stop (bool store)
 			{
+				lock (logcache)
 				if (logging)
 				{
 					// The flag is cleared before the stop line is appended, so any Add after this
@@ -84,6 +88,7 @@ namespace A3000.Manager
 
 			public static void Add (string sourceid, string sourcename, string number, string type, string message)
 			{
+				lock (logcache)
 				if (logging)
 				{
 					logcache.Append (System.DateTime.Now.ToString () + "\t" + sourceid + "\t" + sourcename + "\t" + number + "\t" + type + "\t" + message + "\r\n");
@@ -93,6 +98,7 @@ namespace A3000.Manager
 			public static void Write (object obj)
 			{
 				// An empty buffer does nothing: no folder is created and no file is opened.
+				lock (logcache)
 				if (logcache.Length > 0)
 				{
 					try
