@@ -255,7 +255,7 @@ namespace A3000.Manager
                     {
                         BeepEvent.Beep((int)BeepEvent.EventType.Sensor);
                     }
-                    else if (SelectedIsle.IP == null) // wenn die ausgewählte ECC eine CCom ist
+                    else if (SelectedIsle != null && SelectedIsle.IP == null) // wenn die ausgewählte ECC eine CCom ist
                     {
                         // Matches only one hub per beep, but beeps again for each further entry in
                         // the folder that equals the selected hub.
@@ -286,7 +286,7 @@ namespace A3000.Manager
                     {
                         BeepEvent.Beep((int)BeepEvent.EventType.Weapon);
                     }
-                    else if (SelectedIsle.IP == null)
+                    else if (SelectedIsle != null && SelectedIsle.IP == null)
                     {
                         foreach (Hub hub in node.Folder)
                         {
@@ -314,7 +314,7 @@ namespace A3000.Manager
                     {
                         BeepEvent.Beep((int)BeepEvent.EventType.Warning);
                     }
-                    else if (SelectedIsle.IP == null)
+                    else if (SelectedIsle != null && SelectedIsle.IP == null)
                     {
                         foreach (Hub hub in node.Folder)
                         {
