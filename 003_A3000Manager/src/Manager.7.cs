@@ -510,8 +510,9 @@ namespace A3000.Manager
 				}
 			}
 
-			catch
+			catch (Exception ex)
 			{
+				MessageBox.Show(this, ex.Message, Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
 		}
 		#endregion
