@@ -289,6 +289,9 @@ namespace A3000.Manager
 		{
 			int NodeID = SelectedNode.Channels.ID;
 			String IDFileName = NodeID.ToString("00000");
+			// Leerer Knoten?
+			if (SelectedNode.Equals(EmptyNode))
+				return;
 			// ID gültig?
 			if (MasterMode || ((NodeID > 65000) && (NodeID < 65535)))
 			{
