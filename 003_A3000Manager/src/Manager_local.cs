@@ -356,11 +356,10 @@ namespace A3000.Manager
         /// </summary>
         private void tscbNodeGroup_SelectedIndexChanged(object sender, EventArgs e)
         {
-            // The combo text must parse as a byte (0 to 255). This conversion runs before the null
-            // and lock checks.
-            byte _g = Convert.ToByte(((ToolStripComboBox)sender).Text);
+            // The combo text must parse as a byte (0 to 255); otherwise nothing is sent.
+            byte _g;
 
-            if (SelectedNode != null && !LockChanged && SelectedNode.Group != _g)
+            if (SelectedNode != null && !LockChanged && byte.TryParse(((ToolStripComboBox)sender).Text, out _g) && SelectedNode.Group != _g)
             {
                 // tmpGroup is set before SetGroup is sent.
                 SelectedNode.tmpGroup = _g;
@@ -810,6 +809,7 @@ namespace A3000.Manager
             if (
 
                 cobTestRWkurz.SelectedIndex >= 0 &&
+                cobTestSensor.SelectedIndex >= 0 &&
 
                 SelectedNode != null &&
 
@@ -843,6 +843,7 @@ namespace A3000.Manager
             if (
 
                 cobTestRWmittel.SelectedIndex >= 0 &&
+                cobTestSensor.SelectedIndex >= 0 &&
 
                 SelectedNode != null &&
 
@@ -873,6 +874,8 @@ namespace A3000.Manager
             bTestReset.BackColor = System.Drawing.Color.OrangeRed;
 
             if (
+                    cobTestSensor.SelectedIndex >= 0
+                    &&
                     SelectedNode != null
                     &&
                     !LockChanged
