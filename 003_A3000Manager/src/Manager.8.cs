@@ -304,7 +304,8 @@ namespace A3000.Manager {
                     }
                 }
             }
-            catch {
+            catch (Exception ex) {
+                MessageBox.Show(this, ex.Message, Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
@@ -414,7 +415,8 @@ namespace A3000.Manager {
                     }
                 }
             }
-            catch {
+            catch (Exception ex) {
+                MessageBox.Show(this, ex.Message, Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
