@@ -328,10 +328,18 @@ namespace A3000.Statistic
 			{
 				// Data is written only when the chosen name ends in ".csv", checked
 				// case-insensitively. The folder is remembered and OpenReport is called in either
-				// case.
+				// case, unless the write fails.
 				if (saveFileDialog.FileName.ToLower().EndsWith(".csv"))
 				{
-					WriteReportEcc2ToCSV(reportresult, saveFileDialog.FileName, content);
+					try
+					{
+						WriteReportEcc2ToCSV(reportresult, saveFileDialog.FileName, content);
+					}
+					catch (Exception ex)
+					{
+						MessageBox.Show(ex.Message);
+						return;
+					}
 				}
 				FileInfo fileInfo = new FileInfo(saveFileDialog.FileName);
 				DataDirectory = fileInfo.DirectoryName;

@@ -207,7 +207,13 @@ namespace A3000.Statistic
       // case. For any other name the dialog's folder and file are still remembered and opened.
       if (dlg.ShowDialog() == DialogResult.OK)
       { if (dlg.FileName.ToLower().EndsWith (".txt")) 
-        {  WriteReportNetToText(dataTableReport, dlg.FileName, content);
+        { try
+          { WriteReportNetToText(dataTableReport, dlg.FileName, content);
+          }
+          catch (Exception ex)
+          { MessageBox.Show(ex.Message);
+            return;
+          }
         }
         
         FileInfo fi = new FileInfo (dlg.FileName);
@@ -428,6 +434,7 @@ namespace A3000.Statistic
           }
           catch (Exception ex)
           { Console.WriteLine ("DoReport-Error > " + ex.Message);
+            throw;
           }
         }
       }

@@ -312,9 +312,16 @@ namespace A3000.Statistic {
                 if (saveFileDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK) {
                     // The table is written only when the chosen name ends in ".csv", compared
                     // case-insensitively. Whatever the name, the directory is still remembered and
-                    // an existing file at that path is still opened.
-                    if (saveFileDialog.FileName.ToLower().EndsWith(".csv"))
-                        WriteReportNetToCSV(reportTable, saveFileDialog.FileName, content);
+                    // an existing file at that path is still opened, unless the write fails.
+                    if (saveFileDialog.FileName.ToLower().EndsWith(".csv")) {
+                        try {
+                            WriteReportNetToCSV(reportTable, saveFileDialog.FileName, content);
+                        }
+                        catch (System.Exception ex) {
+                            System.Windows.Forms.MessageBox.Show(ex.Message);
+                            return;
+                        }
+                    }
                     System.IO.FileInfo fi = new System.IO.FileInfo(saveFileDialog.FileName);
                     // Remembering the folder makes the next save dialog open where the user last
                     // saved.
@@ -416,6 +423,7 @@ namespace A3000.Statistic {
                     }
                     catch (System.Exception ex) {
                         System.Console.WriteLine("DoReport-Error > " + ex.Message);
+                        throw;
                     }
                 }
             }
