@@ -34,6 +34,24 @@ namespace A3000.Tests
             Assert.Equal(7, back.GetInt("Options", "Missing", 7));
             back.Set("Net", "Port", "abc");
             Assert.Equal(3, back.GetInt("Net", "Port", 3));                 // unparsable -> default
+
+            // a key that stands twice: the last one counts and the lines after it are read
+            File.WriteAllText(file, "[Options]\nLanguage = en\nLanguage = fr\n[Net]\nPort = 6000\n");
+            Assert.True(back.Read(file));
+            Assert.Equal("fr", back.GetString("Options", "Language", ""));
+            Assert.Equal(6000, back.GetInt("Net", "Port", 0));
+        }
+
+        [Fact]
+        public void MediaControl_CountsTheActorsWholeRuntime()
+        {
+            var media = new Node("n1").Media;
+            media.RunTime = 10;
+            media.RunMAX = 600;
+            media.ActorLimit(true, true);                           // actor on
+            media.CheckRunTime = DateTime.Now.AddSeconds(-90);
+            media.ActorLimit(true, false);                          // off after a minute and a half
+            Assert.InRange(media.Runtime, 90, 91);
         }
 
         private static Node ConfiguredNode()
