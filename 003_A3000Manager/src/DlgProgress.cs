@@ -26,7 +26,7 @@ namespace A3000.Manager
             GetStatistic = 4,
             FlashLoad = 5,
             FlashSensorBus = 6,
-            // GetOverview | GetConfiguration (= 96, Manager.10.cs): gelesen wird, was die Gruppe des Moduls hat
+            // GetOverview | GetConfiguration (= 96, Manager.NetTree.cs): gelesen wird, was die Gruppe des Moduls hat
             GetOverview = 32,
             GetConfiguration = 64,
             MultipleSendConfig = 128,

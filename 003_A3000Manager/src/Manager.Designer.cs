@@ -15,7 +15,7 @@ namespace A3000.Manager
     {
         public Manager()
         {
-            // Each callback re-invokes its own method on the UI thread through these fields (Manager.3.cs).
+            // Each callback re-invokes its own method on the UI thread through these fields (Manager.HostEvents.cs).
             CallTrace = Trace;
             CallNewNode = NodeAdded;
             CallRemoveNode = NodeRemoved;
@@ -24,7 +24,7 @@ namespace A3000.Manager
             CallConfigurationChanged = NodeConfigurationChanged;
             CallSensorBusArrived = NodeSensorBusArrived;
             CallNewHub = IsleAdded;
-            // The language chosen in the options applies from the next start on (Manager.9.cs).
+            // The language chosen in the options applies from the next start on (Manager.TdIdHelpAndTreeMenus.cs).
             var options = new RENLABEX.IniFile();
             string language = options.Read(AppConfigFile) ? options.GetString("Options", "Language", "") : "";
             if (language != "")

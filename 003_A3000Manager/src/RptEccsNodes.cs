@@ -1,4 +1,4 @@
-// The report "ECCs and nodes" (commissioning/service report) as Manager.19.cs fills it: its sections with the text
+// The report "ECCs and nodes" (commissioning/service report) as Manager.Report.cs fills it: its sections with the text
 // objects SetReportText sets, the subreport "Statistik Armaturen" (statistics table of the fittings, own Text1..Text12)
 // in GroupFooterSection2, and the parameter fields SetReportParameterFields sets. Built on the report engine stand-in.
 using CrystalDecisions.CrystalReports.Engine;

@@ -140,7 +140,7 @@ namespace A3000.Tests
             Network.Configuration = new Network.Options();
             Network.ConfigFile = new RENLABEX.IniFile();
             Assert.True(Network.ConfigFile.Read(ini));
-            // as Manager.2.cs reads them
+            // as Manager.Load.cs reads them
             Assert.Equal(33, Network.ConfigFile.GetInt("StatisticLog", "TDInterval", 20));
             Assert.Equal("c:\\x y.png", Network.ConfigFile.GetString("Background", "ExNwBgImagePath", ""));
             Network.Configuration.AutoProject = true;
