@@ -47,9 +47,9 @@ namespace A3000.Manager
                 string str = String.Empty;
                 // Group 128 is the special view, which lists the function modules in groups 10 to
                 // 14.
-                SetEasyButton(SelectedGroup != 128);
+                SetEasyButton(SelectedGroup != (int)NodeGroup.GruppeFM);
 
-                if (SelectedGroup == 128)
+                if (SelectedGroup == (int)NodeGroup.GruppeFM)
                     str = " - " + Properties.Texte.FmSpecial;
                 else
                     str = (SelectedGroup > 0) ? " - " + GroupDesc(SelectedGroup) : String.Empty;
@@ -67,7 +67,7 @@ namespace A3000.Manager
                     // Nodes with FAR.Show false never appear, whichever group is selected. A group
                     // of -1 shows all nodes.
                     if (node.FAR.Show)
-                        if ((SelectedGroup == -1) || (node.Group == SelectedGroup) || (node.Group > 9 && node.Group < 15 && SelectedGroup == 128))
+                        if ((SelectedGroup == -1) || (node.Group == SelectedGroup) || (node.Group > 9 && node.Group < 15 && SelectedGroup == (int)NodeGroup.GruppeFM))
                             netPanel.Controls.Add(node);
                 }
                 netPanel.Visible = true;
@@ -105,7 +105,7 @@ namespace A3000.Manager
                         tsb.Enabled = enabled;
 
                 // For group 255 only the main node tool strip is shown.
-                if (SelectedNode.Group == 255)
+                if (SelectedNode.Group == Node.cADDRESS_NO_GROUP)
                 {
                     tsNodeOperating.Visible = 
                     tsNodeFlowDuration.Visible = 
@@ -120,11 +120,11 @@ namespace A3000.Manager
                 toolStripButton8.Enabled     =
                 toolStripButton2.Enabled     =
                 toolStripButton10.Enabled    =
-                nodeTbConfigure.Enabled      = SelectedNode.Group != 255 && SelectedNode.ConfigRead != DateTime.MinValue && SelectedNode.Alive;
+                nodeTbConfigure.Enabled      = SelectedNode.Group != Node.cADDRESS_NO_GROUP && SelectedNode.ConfigRead != DateTime.MinValue && SelectedNode.Alive;
 
                 nodeTbReload.Enabled =
                 nodeTbReload.Enabled =
-                nodeTbRename.Enabled = SelectedNode.Group != 255 && (SelectedNode.Alive || SelectedNode.Serial == MultiConfigSerial);
+                nodeTbRename.Enabled = SelectedNode.Group != Node.cADDRESS_NO_GROUP && (SelectedNode.Alive || SelectedNode.Serial == MultiConfigSerial);
                 // ID creation and multi-config are only offered for fittings whose configuration
                 // has been read.
                 nodeTbCreateId.Visible = toolStripSeparator12.Visible = nodeTbMultiConfig.Visible = (SelectedNode.Group < 10 && SelectedNode.ConfigRead > DateTime.MinValue);
@@ -245,7 +245,7 @@ namespace A3000.Manager
             if (group == 0)
                 return;
 
-            if (group == 255)
+            if (group == Node.cADDRESS_NO_GROUP)
                 return;
 
             List<Node> nodes;

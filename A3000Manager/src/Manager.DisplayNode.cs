@@ -151,7 +151,7 @@ namespace A3000.Manager
                         SetControl(panelPeakLoad, Color.Gainsboro);
                         SetControl(panelCleaning, SelectedNode.ApMaster.ClnSwitchOff > 0 ? Color.Lime : Color.Gainsboro);
                         // Group 255 is displayed as "..." rather than as a number.
-                        SetControl(ovGroup, SelectedNode.Group != 255 ? bFunc.ToString() : "...");
+                        SetControl(ovGroup, SelectedNode.Group != Node.cADDRESS_NO_GROUP ? bFunc.ToString() : "...");
                         SetControl(labelTdInvokeMode, "...");
                         SetControl(panelTdFast, Color.Gainsboro);
                         SetControl(panelTdCool, Color.Gainsboro);
@@ -240,7 +240,7 @@ namespace A3000.Manager
                         SetControl(panelHf1, Color.Gainsboro);
                         SetControl(panelPeakLoad, Color.Gainsboro);
                         SetControl(panelCleaning, Color.Gainsboro);
-                        SetControl(ovGroup, SelectedNode.Group != 255 ? bFunc.ToString() : "...");
+                        SetControl(ovGroup, SelectedNode.Group != Node.cADDRESS_NO_GROUP ? bFunc.ToString() : "...");
                         SetControl(labelTdInvokeMode, "...");
                         SetControl(panelTdFast, Color.Gainsboro);
                         SetControl(panelTdCool, Color.Gainsboro);
@@ -292,7 +292,7 @@ namespace A3000.Manager
                         SetControl(panelHf1, Color.Gainsboro);
                         SetControl(panelPeakLoad, Color.Gainsboro);
                         SetControl(panelCleaning, Color.Gainsboro);
-                        SetControl(ovGroup, SelectedNode.Group != 255 ? bFunc.ToString() : "...");
+                        SetControl(ovGroup, SelectedNode.Group != Node.cADDRESS_NO_GROUP ? bFunc.ToString() : "...");
                         SetControl(labelTdInvokeMode, "...");
                         SetControl(panelTdFast, Color.Gainsboro);
                         SetControl(panelTdCool, Color.Gainsboro);
@@ -525,7 +525,7 @@ namespace A3000.Manager
                         // channel.
                         SetControl(panelPeakLoad, (SelectedNode.Basic.GluPeakLoad2 && (SelectedNode.Basic.GluCh1 || SelectedNode.Basic.GluCh2 || SelectedNode.Basic.GluCh3)) || SelectedNode.Basic.GluPeakLoad1 ? Color.Lime : Color.Gainsboro);
                         SetControl(panelCleaning, SelectedNode.Basic.ClnSwitchOff > 0 ? Color.Lime : Color.Gainsboro);
-                        SetControl(ovGroup, SelectedNode.Group != 255 ? bFunc.ToString() : "...");
+                        SetControl(ovGroup, SelectedNode.Group != Node.cADDRESS_NO_GROUP ? bFunc.ToString() : "...");
                         if (SelectedNode.Basic.Actor1TD || SelectedNode.Basic.Actor2TD || SelectedNode.Basic.Actor3TD)
                         {
                             // Invoke mode 0 shows the fixed time in minutes. Any other mode shows

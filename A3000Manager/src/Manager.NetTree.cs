@@ -31,11 +31,11 @@ namespace A3000.Manager
 					// text. The init folder maps to 0xFF and the special-function folder to 128.
 					if (netTree.SelectedNode.Text == Texte.TreeInit)
 					{
-						SelectedGroup = 0xFF;
+						SelectedGroup = Node.cADDRESS_NO_GROUP;
 					}
 					else if (netTree.SelectedNode.Text == Texte.FmSpecial)
 					{
-						SelectedGroup = 128;
+						SelectedGroup = (int)NodeGroup.GruppeFM;
 					}
 					else
 					{
@@ -82,11 +82,11 @@ namespace A3000.Manager
 				case 'G':
 					if (netTree.SelectedNode.Text == Texte.TreeInit)
 					{
-						SelectedGroup = 0xFF;
+						SelectedGroup = Node.cADDRESS_NO_GROUP;
 					}
 					else if (netTree.SelectedNode.Text == Texte.FmSpecial)
 					{
-						SelectedGroup = 128;
+						SelectedGroup = (int)NodeGroup.GruppeFM;
 					}
 					else
 					{
@@ -132,11 +132,11 @@ namespace A3000.Manager
 				case 'G':
 					if (netTree.SelectedNode.Text == Texte.TreeInit)
 					{
-						SelectedGroup = 0xFF;
+						SelectedGroup = Node.cADDRESS_NO_GROUP;
 					}
 					else if (netTree.SelectedNode.Text == Texte.FmSpecial)
 					{
-						SelectedGroup = 128;
+						SelectedGroup = (int)NodeGroup.GruppeFM;
 					}
 					else
 					{
@@ -171,11 +171,11 @@ namespace A3000.Manager
 				case 'G':
 					if (netTree.SelectedNode.Text == Texte.TreeInit)
 					{
-						SelectedGroup = 0xFF;
+						SelectedGroup = Node.cADDRESS_NO_GROUP;
 					}
 					else if (netTree.SelectedNode.Text == Texte.FmSpecial)
 					{
-						SelectedGroup = 128;
+						SelectedGroup = (int)NodeGroup.GruppeFM;
 					}
 					else
 					{
@@ -252,11 +252,11 @@ namespace A3000.Manager
 				case 'G':
 					if (netTree.SelectedNode.Text == Texte.TreeInit)
 					{
-						SelectedGroup = 0xFF;
+						SelectedGroup = Node.cADDRESS_NO_GROUP;
 					}
 					else if (netTree.SelectedNode.Text == Texte.FmSpecial)
 					{
-						SelectedGroup = 128;
+						SelectedGroup = (int)NodeGroup.GruppeFM;
 					}
 					else
 					{
@@ -337,11 +337,11 @@ namespace A3000.Manager
 				case 'G':
 					if (netTree.SelectedNode.Text == Texte.TreeInit)
 					{
-						SelectedGroup = 0xFF;
+						SelectedGroup = Node.cADDRESS_NO_GROUP;
 					}
 					else if (netTree.SelectedNode.Text == Texte.FmSpecial)
 					{
-						SelectedGroup = 128;
+						SelectedGroup = (int)NodeGroup.GruppeFM;
 					}
 					else
 					{
@@ -477,11 +477,11 @@ namespace A3000.Manager
 						menuStrip1.ContextMenuStrip = null;
 						if (netTree.SelectedNode.Text == Texte.TreeInit)
 						{
-							SelectedGroup = 0xFF;
+							SelectedGroup = Node.cADDRESS_NO_GROUP;
 						}
 						else if (netTree.SelectedNode.Text == Texte.FmSpecial)
 						{
-							SelectedGroup = 128;
+							SelectedGroup = (int)NodeGroup.GruppeFM;
 						}
 						else
 						{

@@ -45,7 +45,7 @@ namespace A3000.Manager
         {
             // Group 0, groups 10..14 and 255 are never addressed by a group send; these units have
             // to be configured one at a time, so the method returns without opening the dialog.
-            if (group == 0 || (group > 9 && group < 15) || group == 255)
+            if (group == 0 || (group > 9 && group < 15) || group == Node.cADDRESS_NO_GROUP)
             {
                 return; // That should be affected individualy per unit ...
             }

@@ -671,7 +671,7 @@ namespace A3000.Manager
             // 15 is not part of it here, even though the NET filter includes '15'. Any other
             // number is put in place of "*".
             return 
-                (group == 255) ? Properties.Texte.TreeInit : 
+                (group == Node.cADDRESS_NO_GROUP) ? Properties.Texte.TreeInit : 
                    (group == -1) ? string.Empty : 
                        ((group >= 10) && (group < 15)) ? Properties.Texte.FmSpecial : 
                            Properties.Texte.TreeGroup.Replace("*", group.ToString());
@@ -736,7 +736,7 @@ namespace A3000.Manager
                             }
 
                             // DSC_020 special for the FlashOnly client
-                            if (node.Group == 255) {
+                            if (node.Group == Node.cADDRESS_NO_GROUP) {
                                 item.ImageIndex = 7;
                             }
 
@@ -820,7 +820,7 @@ namespace A3000.Manager
                     // per group.
                     if ((group >= 10) && (group < 15))
                         isle.Nodes.Insert(0, item);
-                    else if (group == 255)
+                    else if (group == Node.cADDRESS_NO_GROUP)
                         isle.Nodes.Add(item);
                     else {
                         var inserted = false;

@@ -937,7 +937,7 @@ namespace A3000.Manager
 
                 {
 
-                    node.tmpGroup = 255;
+                    node.tmpGroup = Node.cADDRESS_NO_GROUP;
 
                     node.SetGroup(255);
 

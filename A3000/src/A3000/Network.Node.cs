@@ -568,7 +568,7 @@ namespace A3000
         public void PeriodicCheck()
         {
             CheckCounter++;
-            if ((Group != 255 && CheckCounter > 10) || (Group == 255 && CheckCounter > 60))
+            if ((Group != cADDRESS_NO_GROUP && CheckCounter > 10) || (Group == cADDRESS_NO_GROUP && CheckCounter > 60))
             {
                 if (Alive)
                 {
@@ -612,7 +612,7 @@ namespace A3000
 
             if (Alive)
             {
-                if (Summary.GetNameTimeout < DateTime.Now && Group < 255)
+                if (Summary.GetNameTimeout < DateTime.Now && Group < cADDRESS_NO_GROUP)
                 {
                     Summary.GetNameTimeout = DateTime.Now.AddSeconds(20);
                     TransferData(TransferParts.NodeName);
@@ -2184,7 +2184,7 @@ namespace A3000
             if (Group != zone)
             {
                 Group = zone;
-                if (Group == 255)
+                if (Group == cADDRESS_NO_GROUP)
                 {
                     TriedReadConfig = false;
                     SensorBusMembers.Clear();
@@ -2578,7 +2578,7 @@ namespace A3000
         {
             get
             {
-                return this.Alive && this.Group != 255 &&
+                return this.Alive && this.Group != cADDRESS_NO_GROUP &&
                        this.ConfigRead == DateTime.MinValue &&
                        this.TriedReadConfig == false;
             }
