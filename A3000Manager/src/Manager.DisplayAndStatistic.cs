@@ -478,7 +478,7 @@ namespace A3000.Manager
         private void GetNETTree(DataTable NETTable)
         {
             DBTree.Nodes.Clear();
-            DBTree.Nodes.Add((string)netTree.Nodes[0].Name, (string)netTree.Nodes[0].Text);
+            DBTree.Nodes.Add(netTree.Nodes[0].Name, netTree.Nodes[0].Text);
             TreeNode parentNode = DBTree.Nodes[0];
 
             string criteria = String.Empty;
@@ -506,7 +506,7 @@ namespace A3000.Manager
         private void GetECCTree(DataTable ECCTable)
         {
             DBTree.Nodes.Clear();
-            DBTree.Nodes.Add((string)netTree.Nodes[0].Name, (string)netTree.Nodes[0].Text);
+            DBTree.Nodes.Add(netTree.Nodes[0].Name, netTree.Nodes[0].Text);
             TreeNode parentNode = DBTree.Nodes[0];
 
             string criteria = String.Empty;

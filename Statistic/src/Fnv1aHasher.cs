@@ -4,7 +4,7 @@ internal sealed class Fnv1aHasher
   {
     // 32-bit FNV-1a: null gives 0, empty gives the offset basis.
     uint num = 0;
-    if ((object) s != null)
+    if (s != null)
     {
       num = 2166136261U;
       for (int index = 0; index < s.Length; ++index)
