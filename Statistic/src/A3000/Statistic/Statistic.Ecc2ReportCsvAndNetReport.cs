@@ -331,15 +331,8 @@ namespace A3000.Statistic
 				// case, unless the write fails.
 				if (saveFileDialog.FileName.ToLower().EndsWith(".csv"))
 				{
-					try
-					{
-						WriteReportEcc2ToCSV(reportresult, saveFileDialog.FileName, content);
-					}
-					catch (Exception ex)
-					{
-						MessageBox.Show(ex.Message);
+					if (!WriteReport(() => WriteReportEcc2ToCSV(reportresult, saveFileDialog.FileName, content)))
 						return;
-					}
 				}
 				FileInfo fileInfo = new FileInfo(saveFileDialog.FileName);
 				DataDirectory = fileInfo.DirectoryName;

@@ -185,15 +185,8 @@ public partial class Statistic : Form
       // chosen path.
       if (saveFileDialog1.FileName.ToLower().EndsWith(".txt"))
       {
-        try
-        {
-          WriteReportEcc2ToText(reportresult, saveFileDialog1.FileName, content);
-        }
-        catch (Exception Ex)
-        {
-          MessageBox.Show(Ex.Message);
+        if (!WriteReport(() => WriteReportEcc2ToText(reportresult, saveFileDialog1.FileName, content)))
           return;
-        }
       }
 
       FileInfo F = new FileInfo(saveFileDialog1.FileName);

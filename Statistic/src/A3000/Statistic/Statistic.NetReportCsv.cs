@@ -313,15 +313,9 @@ namespace A3000.Statistic {
                     // The table is written only when the chosen name ends in ".csv", compared
                     // case-insensitively. Whatever the name, the directory is still remembered and
                     // an existing file at that path is still opened, unless the write fails.
-                    if (saveFileDialog.FileName.ToLower().EndsWith(".csv")) {
-                        try {
-                            WriteReportNetToCSV(reportTable, saveFileDialog.FileName, content);
-                        }
-                        catch (System.Exception ex) {
-                            System.Windows.Forms.MessageBox.Show(ex.Message);
-                            return;
-                        }
-                    }
+                    if (saveFileDialog.FileName.ToLower().EndsWith(".csv") &&
+                        !WriteReport(() => WriteReportNetToCSV(reportTable, saveFileDialog.FileName, content)))
+                        return;
                     System.IO.FileInfo fi = new System.IO.FileInfo(saveFileDialog.FileName);
                     // Remembering the folder makes the next save dialog open where the user last
                     // saved.
@@ -428,6 +422,20 @@ namespace A3000.Statistic {
                 }
             }
 
+        }
+        /// <summary>
+        /// Runs a report writer. A write that fails shows its error and gives false, so the caller
+        /// opens no half-written report.
+        /// </summary>
+        private bool WriteReport(System.Action write) {
+            try {
+                write();
+                return true;
+            }
+            catch (System.Exception ex) {
+                System.Windows.Forms.MessageBox.Show(ex.Message);
+                return false;
+            }
         }
         /// <summary>
         /// The report is opened only if the file exists, and it is handed to the shell's default

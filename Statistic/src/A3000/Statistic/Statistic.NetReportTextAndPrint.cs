@@ -207,13 +207,8 @@ namespace A3000.Statistic
       // case. For any other name the dialog's folder and file are still remembered and opened.
       if (dlg.ShowDialog() == DialogResult.OK)
       { if (dlg.FileName.ToLower().EndsWith (".txt")) 
-        { try
-          { WriteReportNetToText(dataTableReport, dlg.FileName, content);
-          }
-          catch (Exception ex)
-          { MessageBox.Show(ex.Message);
+        { if (!WriteReport(() => WriteReportNetToText(dataTableReport, dlg.FileName, content)))
             return;
-          }
         }
         
         FileInfo fi = new FileInfo (dlg.FileName);
